@@ -131,6 +131,7 @@ namespace UnityEngine
 				GameObject go = Engine.Prefab(Path.GetFileName(path));
 				foreach (string line in System.IO.File.ReadAllLines(file + ".prefab").Where(l => l.Trim() != ""))
 					go.AddComponent(typeof(Object).Assembly.GetType("UnityEngine." + line.Trim()));
+				Engine.Keep(go);
 				o = go;
 			}
 			if (o != null && !type.IsInstanceOfType(o)) o = null;
