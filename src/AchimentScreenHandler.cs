@@ -67,6 +67,10 @@ public class AchimentScreenHandler :MonoBehaviour {
 					achivAnimSound.Play();
 					}
 				Invoke("showCredits",1.5f);
+			}else if(DataManager.instance.currentStageNo>11){
+				// A replay of the final level: the stage map needs a real stage.
+				DataManager.instance.currentStageNo = 11;
+				DataManager.instance.Save();
 			}
 			
 			}
