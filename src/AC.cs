@@ -6,6 +6,7 @@ using System.Collections;
 public class AC: MonoBehaviour
 {
 		public AudioClip otherClip;
+		void Start () { StartCoroutine (Wait ()); }
 				/// <summary>
 				/// Plays the assigned clip, waits its full length, then switches to otherClip and
 				/// plays it.

@@ -15,10 +15,11 @@ public class OnMouseOver : MonoBehaviour
 
     public void Show ()
     {
-		
+		overTxt.enabled = true;
     }
 
     public void ShowExit()
     {
+        overTxt.enabled = false;
     }
 }
