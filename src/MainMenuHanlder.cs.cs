@@ -382,6 +382,8 @@ public class MainMenuHanlder : MonoBehaviour
                             // time it is chosen.
                             DataManager.instance.isUserNew[i] = true;
                             DataManager.instance.SaveUser();
+                            // CreateFile loaded the new profile's data; the active profile's is put back.
+                            DataManager.instance.Load(DataManager.instance.activeUser);
                             break;
                         }
                     }
