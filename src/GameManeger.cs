@@ -803,7 +803,7 @@ public class GameManeger : MonoBehaviour
             if (tutorialMode)
             {
                 // A tutorial step ends when every pair is cleared or the last golden pair is gone.
-                if ((LevelManager.instance.noOfPairsTutorialMode == 0 || LevelManager.instance.noOfGoldenTilePair == 0))
+                if ((LevelManager.instance.noOfPairsTutorialMode <= 0 || LevelManager.instance.noOfGoldenTilePair == 0))
                 {
                     timerBool = false;
                     Invoke("PlayNextTutorial", 0.5f);
@@ -2426,16 +2426,16 @@ public class GameManeger : MonoBehaviour
     }
 
     /// <summary>
-    /// Clear bonus: +300 if timer is under 3 s, +150 between 3 and 4 s. Leftover plain tiles add 20
+    /// Clear bonus: +300 if timer is under 3 minutes, +150 between 3 and 4. Leftover plain tiles add 20
     /// per pair, e.g. 7 left gives 3 pairs and 60.
     /// </summary>
     void Rewards()
     {
-        if (timer < 3)
+        if (timer / 60 < 3)
         {
             currentScore += 300;
         }
-        else if (timer > 3 && timer < 4)
+        else if (timer / 60 > 3 && timer / 60 < 4)
         {
             currentScore += 150;
         }
