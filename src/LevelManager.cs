@@ -1464,8 +1464,6 @@ public class LevelManager : MonoBehaviour
 
                 switch (levelNum)
                 {
-                    // In this level twoStar and threeStar are both 3, while noOfGoldenTilePair is
-                    // 5.
                     case 0:
                         noOfLayers = 3;
 
@@ -1475,7 +1473,7 @@ public class LevelManager : MonoBehaviour
                         noOfGoldenTilePair = 5;
 
                         twoStar = 3;
-                        threeStar = 3;
+                        threeStar = 5;
                         break;
                     case 1:
                         noOfLayers = 3;
