@@ -2548,6 +2548,8 @@ public class GameManeger : MonoBehaviour
             // pack is unlocked.
             if (!DataManager.instance.unlock[stageNo, 1])
             {
+                // As after the last pack, the achievement screen marks the stage before this one.
+                DataManager.instance.currentStageNo = stageNo;
                 instance.timerBool = false;
                 instance.storyAnim.runtimeAnimatorController = instance.storyAnimUp;
                 instance.storyTransAnim.runtimeAnimatorController = instance.storyTransFadeIn;
