@@ -331,6 +331,18 @@ public class GamePlayTests
 	}
 
 	[Fact]
+	public void LastLevelShortOfThePackTargetStillEndsOnTheAchievements()
+	{
+		using TestGame game = Win(14, 5000, null, true);
+		game.Run("wait 2", "click CallWinPopUp", "wait 1");
+		Assert.False(DataManager.instance.unlock[1, 0]);
+		Assert.Contains("StoryText: Yes, we found some of the loot!", game.Run("click NextLevel", "wait 1", "show"));
+		game.Run("click Next", "wait 1");
+		Assert.Equal("AchivmentScene", Application.loadedLevelName);
+		Assert.True(DataManager.instance.achivementBool[0]);
+	}
+
+	[Fact]
 	public void PauseStopsTheClockAndSoundTogglesActAtOnce()
 	{
 		using TestGame game = Play(0, 1);
@@ -389,6 +401,12 @@ public class GamePlayTests
 	[Fact]
 	public void DebugControlsReloadTheLevelAndStepTheSampleLayout()
 	{
+		// A board wider than the sample's 8 columns steps through all its placements.
+		using (TestGame wide = Play(4, 1))
+		{
+			wide.Run(Enumerable.Repeat("click click", 130).ToArray());
+			Assert.Empty(PatternHelper.instance.layerCheck);
+		}
 		using TestGame game = Play(0, 1);
 		ActiveCardInformationContainer first = PatternHelper.instance.layerCheck[0];
 		string shown = game.Run("click click", "show");
