@@ -102,7 +102,8 @@ public class GamePlayTests
 		// Stage 0 level 1: 2 layers of 4 x 8, 6 golden pairs, every face in pairs.
 		Assert.Equal(2, LevelManager.instance.tileInfo.Count);
 		Assert.Equal(56, Tiles().Length);
-		Assert.All(Tiles().GroupBy(Face), g => Assert.Equal(0, g.Count() % 2));
+		PatternHelper dealt = PatternHelper.instance;
+		Assert.All(dealt.pairFirstElement.Zip(dealt.pairSecondElement), p => Assert.Equal(Face(Tile(p.First.layerNum, p.First.i, p.First.j)), Face(Tile(p.Second.layerNum, p.Second.i, p.Second.j))));
 		Assert.Equal(12, Tiles().Count(t => Face(t).EndsWith("Gold")));
 		Assert.All(Tiles(), t => Assert.Equal(Face(t).EndsWith("Gold"), Back(t) == "11"));
 		string shown = game.Run("show");
@@ -110,7 +111,8 @@ public class GamePlayTests
 		Assert.Contains("NameAndLevelNo: Egypt Exhibit 1\nLevel 2", shown);
 		Assert.Equal("Level_0", Find("Background").GetComponent<SpriteRenderer>().sprite.name);
 		string time = Gm.timerText.text;
-		Assert.NotEqual(time, game.Run("wait 2") + Gm.timerText.text);
+		game.Run("wait 2");
+		Assert.NotEqual(time, Gm.timerText.text);
 	}
 
 	[Fact]
