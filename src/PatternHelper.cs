@@ -68,9 +68,7 @@ public class PatternHelper : MonoBehaviour {
 	/// </summary>
 	public void click () {
 		if (layerCheck.Count > 0) {
-			// The sample has 3 layers of 8 columns; a wider board's placements are passed over.
-			if (layerCheck[0].layerNum < arr2.Length && layerCheck[0].j < arr2[0].GetLength(1))
-				AssignValueCheck(layerCheck[0].layerNum, layerCheck[0].i, layerCheck[0].j, arr2, layerCheck[0].val);
+			AssignValueCheck(layerCheck[0].layerNum, layerCheck[0].i, layerCheck[0].j, arr2, layerCheck[0].val);
 			layerCheck.Remove (layerCheck [0]);
 		}
 		ShowArray (arr2, resultingArr);
