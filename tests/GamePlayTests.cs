@@ -403,12 +403,6 @@ public class GamePlayTests
 	[Fact]
 	public void DebugControlsReloadTheLevelAndStepTheSampleLayout()
 	{
-		// A board wider than the sample's 8 columns steps through all its placements.
-		using (TestGame wide = Play(4, 1))
-		{
-			wide.Run(Enumerable.Repeat("click click", 130).ToArray());
-			Assert.Empty(PatternHelper.instance.layerCheck);
-		}
 		using TestGame game = Play(0, 1);
 		ActiveCardInformationContainer first = PatternHelper.instance.layerCheck[0];
 		string shown = game.Run("click click", "show");

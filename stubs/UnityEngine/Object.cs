@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
 		public static void Destroy(Object o) { Engine.Destroy(o); }
 		public static void DontDestroyOnLoad(Object o) { Engine.Keep(o); }
 		public static T FindObjectOfType<T>() where T : Object { return Engine.Find<T>(); }
@@ -37,7 +36,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -58,7 +56,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 	}
 

@@ -262,6 +262,5 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 	}
 }

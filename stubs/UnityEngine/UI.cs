@@ -129,9 +129,7 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public float minValue, maxValue = 1;
-		float v;
-		public float value { get { return v; } set { v = Math.Max(minValue, Math.Min(maxValue, value)); } }
+		public float value;
 	}
 
 	public class InputField : Selectable
