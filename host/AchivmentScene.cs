@@ -9,8 +9,8 @@ public static class AchivmentScene
 		GameObject canvas = Ui.Rect("Canvas");
 		AchimentScreenHandler handler = Ui.Go("AchimentScreenHandler").AddComponent<AchimentScreenHandler>();
 		handler.sparkelAnim = Ui.Anim("sparkelAnim", 1);
-		handler.scaleUp = Ui.Anim("scaleUp");
-		handler.scaleDown = Ui.Anim("scaleDown");
+		handler.scaleUp = Ui.Anim("scaleUp", 0.5f, Vector3.one);
+		handler.scaleDown = Ui.Anim("scaleDown", 0.5f, Vector3.zero);
 		handler.achivAnimSound = Ui.Audio("AchivAnimSound", handler.gameObject, Ui.Clip("achivUnlock", 1.5f));
 
 		// One achievement per stage.
@@ -27,9 +27,8 @@ public static class AchivmentScene
 		handler.creditsTrans = Ui.Rect("CreditsTrans", canvas);
 		handler.creditsTrans.AddComponent<Image>();
 		handler.creditsTrans.SetActive(false);
-		handler.credits = Ui.Rect("Credits", canvas);
+		handler.credits = Ui.Panel("Credits", canvas);
 		handler.credits.AddComponent<Image>();
-		handler.credits.AddComponent<Animator>();
 		Text scroll = Ui.Text("CreditsText", handler.credits, "Credits");
 		((RectTransform)scroll.transform).sizeDelta = new Vector2(600, 1200);
 		scroll.gameObject.AddComponent<AutoScroll>().speed = 2;

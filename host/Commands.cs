@@ -1,5 +1,7 @@
-// The typed commands: show, click, type, tile, hover, leave, drag, wait, quit.
+// The typed commands: show, click, type, tile, hover, leave, drag, background, wait, quit. show lists
+// only what is on screen, and click, type, hover, leave and drag reach only that.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -23,30 +25,66 @@ public static class Commands
 			case "click": Click(arg, output); break;
 			case "type":
 				string[] parts = arg.Split(' ', 2);
-				InputField field = Active<InputField>(parts[0]);
-				if (field == null) output.WriteLine("no input field " + parts[0]);
-				else field.text = parts.Length > 1 ? parts[1] : "";
+				GameObject field = Reach(parts[0], "input field", o => o.GetComponent<InputField>() != null, output);
+				if (field != null) field.GetComponent<InputField>().text = parts.Length > 1 ? parts[1] : "";
 				break;
 			case "tile": Tile(arg, output); break;
 			case "hover":
 			case "leave":
 			case "drag": Pointer(words[0], arg, output); break;
+			case "background": Engine.Background(); break;
 			default: output.WriteLine("unknown command " + words[0]); return true;
 		}
 		Engine.Run(2 * Engine.frameStep);
 		return !Engine.quit;
 	}
 
-	static T Active<T>(string name) where T : Component
+	/// <summary>On screen: active, at a scale, and inside the rect of each mask that it lies in.</summary>
+	static bool OnScreen(GameObject go)
 	{
-		return Engine.Objects().Where(o => o.name == name && o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+		if (!go.activeInHierarchy) return false;
+		Vector3 offset = Vector3.zero;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			RectTransform rect = t as RectTransform;
+			if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+			if (t.GetComponent<RectMask2D>() != null && (Math.Abs(offset.x) * 2 >= rect.sizeDelta.x || Math.Abs(offset.y) * 2 >= rect.sizeDelta.y)) return false;
+			if (rect != null) offset += (Vector3)rect.anchoredPosition;
+		}
+		return true;
+	}
+
+	/// <summary>What is drawn under the topmost backdrop that is up: UI draws in hierarchy order, later on top.</summary>
+	static HashSet<GameObject> Covered()
+	{
+		List<GameObject> drawn = new List<GameObject>();
+		foreach (GameObject root in Engine.Objects().Where(o => o.transform.parent == null)) Walk(root.transform, drawn);
+		int top = drawn.FindLastIndex(o => o.GetComponent<Backdrop>() != null && OnScreen(o) && o.GetComponent<Image>().enabled);
+		return new HashSet<GameObject>(drawn.Take(Math.Max(top, 0)));
+	}
+
+	static void Walk(Transform t, List<GameObject> drawn)
+	{
+		drawn.Add(t.gameObject);
+		foreach (Transform child in t) Walk(child, drawn);
+	}
+
+	/// <summary>The on-screen object of that name and kind; null, said why, when there is none or it is covered.</summary>
+	static GameObject Reach(string name, string kind, Func<GameObject, bool> isKind, TextWriter output)
+	{
+		GameObject go = Engine.Objects().FirstOrDefault(o => o.name == name && isKind(o) && OnScreen(o));
+		if (go == null) output.WriteLine("no " + kind + " " + name);
+		else if (Covered().Contains(go)) output.WriteLine(name + " is covered");
+		else return go;
+		return null;
 	}
 
 	static void Click(string name, TextWriter output)
 	{
-		Selectable s = Active<Button>(name) ?? (Selectable)Active<Toggle>(name);
-		if (s == null) output.WriteLine("no button " + name);
-		else if (!s.interactable) output.WriteLine(name + " is not interactable");
+		GameObject go = Reach(name, "button", o => o.GetComponent<Button>() != null || o.GetComponent<Toggle>() != null, output);
+		Selectable s = go == null ? null : go.GetComponent<Button>() ?? (Selectable)go.GetComponent<Toggle>();
+		if (s == null) return;
+		if (!s.interactable) output.WriteLine(name + " is not interactable");
 		else if (s is Button b) b.onClick.Invoke();
 		else ((Toggle)s).isOn = !((Toggle)s).isOn;
 	}
@@ -63,8 +101,8 @@ public static class Commands
 	static void Pointer(string kind, string arg, TextWriter output)
 	{
 		string[] parts = arg.Split(' ');
-		GameObject go = Engine.Objects().FirstOrDefault(o => o.name == parts[0] && o.activeInHierarchy);
-		if (go == null) { output.WriteLine("no object " + parts[0]); return; }
+		GameObject go = Reach(parts[0], "object", o => true, output);
+		if (go == null) return;
 		PointerEventData data = new PointerEventData();
 		if (kind == "hover") foreach (IPointerEnterHandler h in go.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
 		if (kind == "leave") foreach (IPointerExitHandler h in go.GetComponents<IPointerExitHandler>()) h.OnPointerExit(data);
@@ -78,14 +116,16 @@ public static class Commands
 	static void Show(TextWriter output)
 	{
 		output.WriteLine("scene " + Application.loadedLevelName);
-		foreach (GameObject go in Engine.Objects().Where(o => o.activeInHierarchy))
+		HashSet<GameObject> covered = Covered();
+		foreach (GameObject go in Engine.Objects().Where(OnScreen))
 		{
+			string state = covered.Contains(go) ? ", covered" : "";
 			Text text = go.GetComponent<Text>();
 			if (text != null && text.enabled) output.WriteLine(go.name + ": " + text.text);
 			Button button = go.GetComponent<Button>();
-			if (button != null) output.WriteLine(go.name + " [button" + (button.interactable ? "]" : ", not interactable]"));
+			if (button != null) output.WriteLine(go.name + " [button" + (button.interactable ? "" : ", not interactable") + state + "]");
 			Toggle toggle = go.GetComponent<Toggle>();
-			if (toggle != null) output.WriteLine(go.name + " [toggle " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "]" : ", not interactable]"));
+			if (toggle != null) output.WriteLine(go.name + " [toggle " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : ", not interactable") + state + "]");
 			InputField field = go.GetComponent<InputField>();
 			if (field != null) output.WriteLine(go.name + " [input] " + field.text);
 			Slider slider = go.GetComponent<Slider>();

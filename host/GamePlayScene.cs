@@ -77,14 +77,14 @@ public static class GamePlayScene
 	{
 		gm.infoTextUp = Ui.Anim("infoTextUp");
 		gm.infoTextAnim = Ui.Anim("infoTextAnim");
-		gm.hintPopUpAnim = Ui.Anim("hintPopUpAnim");
-		gm.scaleUp = Ui.Anim("scaleUp");
-		gm.scaleDown = Ui.Anim("scaleDown");
+		gm.hintPopUpAnim = Ui.Anim("hintPopUpAnim", 0.5f, Vector3.one);
+		gm.scaleUp = Ui.Anim("scaleUp", 0.5f, Vector3.one);
+		gm.scaleDown = Ui.Anim("scaleDown", 0.5f, Vector3.zero);
 		gm.tileBlastGolden = Ui.Anim("tileBlastGolden");
 		gm.tileBlastSimple = Ui.Anim("tileBlastSimple");
-		gm.powerUpPopup = Ui.Anim("powerUpPopup");
-		gm.storyAnimUp = Ui.Anim("storyAnimUp");
-		gm.storyTransFadeIn = Ui.Anim("storyTransFadeIn");
+		gm.powerUpPopup = Ui.Anim("powerUpPopup", 0.5f, Vector3.one);
+		gm.storyAnimUp = Ui.Anim("storyAnimUp", 0.5f, Vector3.one);
+		gm.storyTransFadeIn = Ui.Anim("storyTransFadeIn", 0.5f, Vector3.one);
 		gm.powerUpSlideUp = Ui.Anim("powerUpSlideUp");
 		gm.powerUpSlideDown = Ui.Anim("powerUpSlideDown");
 		gm.infoUp = Ui.Anim("infoUp");
@@ -171,8 +171,7 @@ public static class GamePlayScene
 		Ui.Button("NotEnoughCoins", gm.powerUp.gameObject, () => gm.NotEnoughCoins("You need 500 coins to use a power up."));
 		gm.powerUpMsg = Ui.Rect("PowerUpMsg", canvas);
 		Ui.Text("PowerUpMsgText", gm.powerUpMsg);
-		gm.powerUpExplain = Ui.Rect("PowerUpExplain", canvas);
-		gm.powerUpExplain.AddComponent<Animator>();
+		gm.powerUpExplain = Ui.Panel("PowerUpExplain", canvas);
 
 		gm.powerUpContainerGO = Ui.Rect("PowerUpContainer", canvas);
 		gm.powerUpContainerGO.AddComponent<Animator>();
@@ -200,14 +199,12 @@ public static class GamePlayScene
 	// The no-match popup (child 1 closes it) and the tutorial popup (0 text, 1 Skip / Play, 2 Next).
 	static void Popups(GameManeger gm, GameObject canvas)
 	{
-		gm.hintPopUp = Ui.Rect("HintPopUp", canvas);
-		gm.hintPopUp.AddComponent<Animator>();
+		gm.hintPopUp = Ui.Panel("HintPopUp", canvas);
 		Ui.Text("HintPopUpText", gm.hintPopUp, "No more matches. Try a power up!");
 		Ui.Button("CloseHintPopUp", gm.hintPopUp, () => gm.hintPopUp.SetActive(false));
 		gm.hintPopUp.SetActive(false);
 
-		gm.tutorialPopUp = Ui.Rect("TutorialPopUp", canvas);
-		gm.tutorialPopUp.AddComponent<Animator>();
+		gm.tutorialPopUp = Ui.Panel("TutorialPopUp", canvas);
 		Ui.Text("TutorialPopUpText", gm.tutorialPopUp);
 		Ui.Text("SkipLabel", Ui.Button("SkipTutorial", gm.tutorialPopUp, gm.SkipTutorial).gameObject, "Skip");
 		Ui.Button("NextTutorial", gm.tutorialPopUp, gm.NextTutorial);
@@ -217,14 +214,15 @@ public static class GamePlayScene
 	// The fade behind the story and the story panel: the line, the speaker and Next.
 	static void Story(GameManeger gm, GameObject canvas)
 	{
-		gm.storyTransGO = Ui.Rect("StoryTrans", canvas);
+		gm.storyTransGO = Ui.Panel("StoryTrans", canvas);
 		gm.storyTransGO.AddComponent<Image>();
-		gm.storyGo = Ui.Rect("StoryPanel", canvas);
+		gm.storyTransGO.AddComponent<Backdrop>();
+		gm.storyGo = Ui.Panel("StoryPanel", canvas);
 		AutoType type = gm.storyGo.AddComponent<AutoType>();
-		type.storyPanel = gm.storyGo.AddComponent<Animator>();
-		type.storyTran = gm.storyTransGO.AddComponent<Animator>();
-		type.storyAnimDown = Ui.Anim("storyAnimDown");
-		type.storyTransFadeOut = Ui.Anim("storyTransFadeOut");
+		type.storyPanel = gm.storyGo.GetComponent<Animator>();
+		type.storyTran = gm.storyTransGO.GetComponent<Animator>();
+		type.storyAnimDown = Ui.Anim("storyAnimDown", 0.5f, Vector3.zero);
+		type.storyTransFadeOut = Ui.Anim("storyTransFadeOut", 0.5f, Vector3.zero);
 		type.textGO = Ui.Text("StoryText", gm.storyGo).gameObject;
 		type.personImg = Ui.Add<Image>("Person", gm.storyGo);
 		type.policman = new Sprite("policman", 100, 100);
@@ -237,8 +235,7 @@ public static class GamePlayScene
 	// picture grid, Unlock for this level's share of it, and on to the win popup.
 	static void Achievements(GameManeger gm, GameObject canvas)
 	{
-		gm.achivementUnlockGo = Ui.Rect("AchievementPanel", canvas);
-		gm.achivementUnlockGo.AddComponent<Animator>();
+		gm.achivementUnlockGo = Ui.Panel("AchievementPanel", canvas);
 		Achiv achiv = Ui.Add<Achiv>("Artifacts", gm.achivementUnlockGo);
 		achiv.noOfAchivment = 15;
 		achiv.spriteObj = Engine.Prefab("Artifact");
@@ -264,8 +261,7 @@ public static class GamePlayScene
 	// fail, then in NextLevel's place at 4), 13 the fail reason; a fail keeps 0, 2, 3, 5 and 6.
 	static void WinPopUp(GameManeger gm, GameObject canvas)
 	{
-		GameObject win = gm.gameWinPopUp = Ui.Rect("WinPopUp", canvas);
-		win.AddComponent<Animator>();
+		GameObject win = gm.gameWinPopUp = Ui.Panel("WinPopUp", canvas);
 		Ui.Text("WinTitle", win, "Level Complete");
 		Ui.Add<Image>("Frame", win);
 		Ui.Add<Image>("FailImage", win);
@@ -283,6 +279,8 @@ public static class GamePlayScene
 		Ui.Button("LevelSelect", win, () => gm.Function("LevelSelect"));
 		gm.timerReward = Reward("TimerReward", win);
 		gm.powerUpReward = Reward("PowerUpReward", win);
+		gm.powerUpReward.GetComponent<Animator>().enabled = true;
+		gm.powerUpReward.transform.localScale = Vector3.zero;
 		Ui.Button("PowerPopUpFalse", gm.powerUpReward, gm.PowerPopUpFalse);
 		gm.perfectBonus = Reward("PerfectBonus", win);
 		gm.TileBonus = Reward("TileBonus", win);
@@ -304,19 +302,18 @@ public static class GamePlayScene
 	static void Pause(GameManeger gm, GameObject canvas)
 	{
 		gm.pauseCollider = Ui.Rect("PauseCollider", canvas);
+		gm.pauseCollider.AddComponent<Image>();
+		gm.pauseCollider.AddComponent<Backdrop>();
 		gm.pauseMenu = Ui.Rect("PauseMenu", canvas);
-		gm.pauseScreen = Ui.Rect("PauseScreen", gm.pauseMenu);
-		gm.pauseScreen.AddComponent<Animator>();
+		gm.pauseScreen = Ui.Panel("PauseScreen", gm.pauseMenu);
 		gm.pauseButton.onClick.AddListener(() => ShowPause(gm, true));
 		gm.continueButton = Ui.Button("Continue", gm.pauseScreen, () => ShowPause(gm, false));
 		gm.homeButton = Ui.Button("Home", gm.pauseScreen, () => gm.Function("Home"));
 		gm.music = gm.Music = Ui.Toggle("MuteSound", gm.pauseScreen, gm.MuteSound);
 		gm.sound = Ui.Toggle("MuteOtherSound", gm.pauseScreen, gm.MuteOtherSound);
 		Ui.Button("SoundOnOff", gm.pauseScreen, gm.SoundOnOff);
-		gm.pauseScreen.SetActive(false);
 
-		GameObject confirm = Ui.Rect("ConfirmPopUp", gm.pauseMenu);
-		confirm.AddComponent<Animator>();
+		GameObject confirm = Ui.Panel("ConfirmPopUp", gm.pauseMenu);
 		gm.powerUpConfirmationtext = Ui.Text("ConfirmText", confirm);
 		Ui.Button("YesUsePowerUp", confirm, () => { gm.YesUsePowerUp(); CloseMenu(gm); });
 		Ui.Button("NoDontUsePowerUp", confirm, () => { gm.NoDontUsePowerUp(); CloseMenu(gm); });
@@ -327,13 +324,14 @@ public static class GamePlayScene
 	static void ShowPause(GameManeger gm, bool on)
 	{
 		gm.SwitchTimer();
-		gm.pauseScreen.SetActive(on);
+		gm.pauseScreen.GetComponent<Animator>().runtimeAnimatorController = on ? gm.scaleUp : gm.scaleDown;
 		gm.pauseMenu.SetActive(on);
 		gm.pauseCollider.SetActive(on);
 	}
 
 	static void CloseMenu(GameManeger gm)
 	{
+		gm.powerUpConfirmationtext.transform.parent.GetComponent<Animator>().runtimeAnimatorController = gm.scaleDown;
 		gm.pauseMenu.SetActive(false);
 		gm.pauseCollider.SetActive(false);
 	}

@@ -9,8 +9,8 @@ public static class StageScene
 		GameObject canvas = Ui.Rect("Canvas");
 		LevelScreenManager manager = Ui.Go("LevelScreenManager").AddComponent<LevelScreenManager>();
 		manager.buttonSound = Ui.Audio("ButtonSound", manager.gameObject, Ui.Clip("buttonClick", 0.2f));
-		manager.popUpScaleUp = Ui.Anim("popUpScaleUp");
-		manager.transFadeIn = Ui.Anim("transFadeIn");
+		manager.popUpScaleUp = Ui.Anim("popUpScaleUp", 0.5f, Vector3.one);
+		manager.transFadeIn = Ui.Anim("transFadeIn", 0.5f, Vector3.one);
 		manager.LevelSparkleEffect = Ui.Anim("LevelSparkleEffect", 1);
 
 		// The sparkle prefab that marks the current level.
@@ -27,6 +27,9 @@ public static class StageScene
 		DragSnapper snapper = stages.AddComponent<DragSnapper>();
 		snapper.content = content;
 		snapper.pageWidth = 1024;
+		// The scroll view's mask shows one page.
+		stages.AddComponent<RectMask2D>();
+		((RectTransform)stages.transform).sizeDelta = new Vector2(snapper.pageWidth, 768);
 		manager.levelScreen = new GameObject[Constants.stageName.Length];
 		for (int i = 0; i < manager.levelScreen.Length; i++)
 		{
@@ -57,12 +60,11 @@ public static class StageScene
 		manager.unlockAll = Ui.Button("unlock", canvas, manager.unlock);
 
 		// The popup sits on the transparent backdrop, which OKButtonEvent hides.
-		manager.trasparentGO = Ui.Rect("Transparent", canvas);
+		manager.trasparentGO = Ui.Panel("Transparent", canvas);
 		manager.trasparentGO.AddComponent<Image>();
-		manager.trasparentGO.AddComponent<Animator>();
-		manager.popUpGO = Ui.Rect("PopUp", manager.trasparentGO);
+		manager.trasparentGO.AddComponent<Backdrop>();
+		manager.popUpGO = Ui.Panel("PopUp", manager.trasparentGO);
 		manager.popUpGO.AddComponent<Image>();
-		manager.popUpGO.AddComponent<Animator>();
 		Ui.Text("PopUpText", manager.popUpGO);
 		Ui.Button("OKButtonEvent", manager.popUpGO, manager.OKButtonEvent);
 

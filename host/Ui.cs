@@ -55,5 +55,20 @@ public static class Ui
 
 	public static AudioClip Clip(string name, float length = 1) { return new AudioClip(name, length); }
 
-	public static RuntimeAnimatorController Anim(string name, float length = 0.5f) { return new RuntimeAnimatorController(name, length); }
+	/// <summary>A clip; scale is the scale that it leaves its object at, when it scales it.</summary>
+	public static RuntimeAnimatorController Anim(string name, float length = 0.5f, Vector3? scale = null) { return new RuntimeAnimatorController(name, length, scale); }
+
+	/// <summary>A panel that its Animator brings in: out of sight (scale 0) until a clip scales it up.</summary>
+	public static GameObject Panel(string name, GameObject parent)
+	{
+		GameObject go = Rect(name, parent);
+		go.AddComponent<Animator>();
+		go.transform.localScale = Vector3.zero;
+		return go;
+	}
+}
+
+/// <summary>A full-screen image: while it is on screen with its image on, it takes the presses meant for what is drawn under it.</summary>
+public class Backdrop : MonoBehaviour
+{
 }

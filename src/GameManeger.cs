@@ -2548,8 +2548,10 @@ public class GameManeger : MonoBehaviour
             // pack is unlocked.
             if (!DataManager.instance.unlock[stageNo, 1])
             {
-                // As after the last pack, the achievement screen marks the stage before this one.
+                // As after the last pack, the achievement screen marks the stage before this one;
+                // as in UnlockNextLevel, the stage map marks the next stage's first level.
                 DataManager.instance.currentStageNo = stageNo;
+                DataManager.instance.currentLevelNo = levelNo;
                 instance.timerBool = false;
                 instance.storyAnim.runtimeAnimatorController = instance.storyAnimUp;
                 instance.storyTransAnim.runtimeAnimatorController = instance.storyTransFadeIn;

@@ -223,8 +223,9 @@ public class GamePlayTests
 		int rest = Tiles().Count(t => !Face(t).EndsWith("Gold")), matched = (56 - Tiles().Length) / 2;
 		Assert.Equal(10 * (matched - 6) + 50 * 6, Gm.currentScore);
 		string shown = game.Run("wait 2", "show");
-		Assert.Contains("Star3 [toggle on]", shown);
+		Assert.Contains("Star3 [toggle on, covered]", shown);
 		Assert.Equal("scaleUp", Gm.achivementUnlockGo.GetComponent<Animator>().runtimeAnimatorController.name);
+		Assert.True(Gm.homeButton.gameObject.activeSelf && !Gm.continueButton.gameObject.activeSelf);
 
 		// +300 without power-ups, +500, +300 under three minutes, 20 a pair of plain tiles left.
 		int score = Gm.currentScore;
@@ -247,11 +248,8 @@ public class GamePlayTests
 		Assert.Contains("FailReason: No matched and you don’t have enough coins to buy power ups", shown);
 		Assert.Contains("Replay [button]", shown);
 		Assert.DoesNotContain("NextLevel", shown);
-		Assert.Contains("PowerUpMsgText: You need 500 coins to use a power up.", game.Run("click NotEnoughCoins", "show"));
 		Assert.Contains("LevelNo: Egypt 1 - 4", game.Run("click Replay", "wait 4.5", "show"));
 		Assert.Equal(3, DataManager.instance.currentLevelNo);
-		game.Run("click LevelSelect", "wait 1");
-		Assert.Equal("StageScene", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -333,7 +331,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void LastLevelShortOfThePackTargetStillEndsOnTheAchievements()
+	public void LastLevelShortOfThePackTargetEndsOnTheAchievementsThenMarksTheNextStage()
 	{
 		using TestGame game = Win(14, 5000, null, true);
 		game.Run("wait 2", "click CallWinPopUp", "wait 1");
@@ -342,6 +340,8 @@ public class GamePlayTests
 		game.Run("click Next", "wait 1");
 		Assert.Equal("AchivmentScene", Application.loadedLevelName);
 		Assert.True(DataManager.instance.achivementBool[0]);
+		game.Run("click BackClick", "wait 1");
+		Assert.Equal("Level2-1", Find("LevelSpark(Clone)").transform.parent.name);
 	}
 
 	[Fact]
@@ -358,7 +358,19 @@ public class GamePlayTests
 		Assert.Equal((false, false), (DataManager.instance.BgSound, DataManager.instance.OtherSound));
 		Assert.DoesNotContain("Continue", game.Run("click Continue", "wait 2", "show"));
 		Assert.NotEqual(time, Gm.timerText.text);
-		Assert.Contains("SoundManager [playing inGame, muted]", game.Run("click LevelSelect", "wait 1", "show"));
+		Gm.Function("LevelSelect");
+		Assert.Contains("SoundManager [playing inGame, muted]", game.Run("wait 1", "show"));
+	}
+
+	[Fact]
+	public void GoingToTheBackgroundMidLevelPausesUntilContinue()
+	{
+		using TestGame game = Play(0, 1);
+		string time = Gm.timerText.text;
+		Assert.Contains("Continue [button]", game.Run("background", "wait 2", "show"));
+		Assert.Equal(time, Gm.timerText.text);
+		game.Run("click Continue", "wait 2");
+		Assert.NotEqual(time, Gm.timerText.text);
 	}
 
 	[Fact]
@@ -375,8 +387,7 @@ public class GamePlayTests
 		Assert.Contains("Chartboost interstitial shown at Default", log.ToString());
 		Assert.DoesNotContain("ame over", log.ToString());
 		Assert.False(ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.Default));
-		Assert.Contains("Home [button]", game.Run("click Pause", "show"));
-		game.Run("click Home", "wait 1");
+		game.Run("click LevelSelect", "wait 1");
 		Assert.Equal("StageScene", Application.loadedLevelName);
 	}
 

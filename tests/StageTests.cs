@@ -34,8 +34,8 @@ public class StageTests
 			d.sectionTotalGoldenTileCount[0] = 70;
 		});
 		string shown = game.Run("show");
-		Assert.Contains("Level1-2 [button]", shown);
-		Assert.Contains("Level1-3 [button, not interactable]", shown);
+		Assert.Contains("Level1-2 [button, covered]", shown);
+		Assert.Contains("Level1-3 [button, not interactable, covered]", shown);
 		Assert.Contains("PopUpText: To Unlock Egypt Exhibit 2. You Need 8 more Stars.", shown);
 		Assert.Equal(new[] { true, true, false }, Find("Level1-1").transform.GetChild(2).Cast<Transform>().Select(s => s.gameObject.activeSelf));
 		Assert.False(Find("Stage2").transform.GetChild(3).gameObject.activeSelf);

@@ -250,16 +250,31 @@ namespace UnityEngine
 		public void Stop() { started = -1; }
 	}
 
-	/// <summary>An animation controller; length is its clip's time, after which the host calls its event.</summary>
+	/// <summary>
+	/// An animation controller; length is its clip's time, after which the host calls its event;
+	/// scale, when the clip scales its object, is the scale that it ends at.
+	/// </summary>
 	public class RuntimeAnimatorController : Object
 	{
 		public float length;
-		public RuntimeAnimatorController(string name, float length) { this.name = name; this.length = length; }
+		public Vector3? scale;
+		public RuntimeAnimatorController(string name, float length, Vector3? scale) { this.name = name; this.length = length; this.scale = scale; }
 	}
 
 	public class Animator : Behaviour
 	{
-		public RuntimeAnimatorController runtimeAnimatorController;
+		RuntimeAnimatorController controller;
+		/// <summary>A clip that scales its object leaves it at its end scale; none leaves it out of sight.</summary>
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get { return controller; }
+			set
+			{
+				controller = value;
+				if (value == null) transform.localScale = Vector3.zero;
+				else if (value.scale.HasValue) transform.localScale = value.scale.Value;
+			}
+		}
 		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
 	}

@@ -137,6 +137,9 @@ namespace UnityEngine.UI
 		public string text = "";
 	}
 
+	/// <summary>Clips its children to its rect (sizeDelta about its centre); the host shows only what lies inside.</summary>
+	public class RectMask2D : Behaviour { }
+
 	public class GridLayoutGroup : Behaviour
 	{
 		public enum Constraint { Flexible, FixedColumnCount }
