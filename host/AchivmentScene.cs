@@ -9,8 +9,8 @@ public static class AchivmentScene
 		GameObject canvas = Ui.Rect("Canvas");
 		AchimentScreenHandler handler = Ui.Go("AchimentScreenHandler").AddComponent<AchimentScreenHandler>();
 		handler.sparkelAnim = Ui.Anim("sparkelAnim", 1);
-		handler.scaleUp = Ui.Anim("scaleUp", 0.5f, Vector3.one);
-		handler.scaleDown = Ui.Anim("scaleDown", 0.5f, Vector3.zero);
+		handler.scaleUp = Ui.Anim("scaleUp", scale: Vector3.one);
+		handler.scaleDown = Ui.Anim("scaleDown", scale: Vector3.zero);
 		handler.achivAnimSound = Ui.Audio("AchivAnimSound", handler.gameObject, Ui.Clip("achivUnlock", 1.5f));
 
 		// One achievement per stage.

@@ -77,14 +77,14 @@ public static class GamePlayScene
 	{
 		gm.infoTextUp = Ui.Anim("infoTextUp");
 		gm.infoTextAnim = Ui.Anim("infoTextAnim");
-		gm.hintPopUpAnim = Ui.Anim("hintPopUpAnim", 0.5f, Vector3.one);
-		gm.scaleUp = Ui.Anim("scaleUp", 0.5f, Vector3.one);
-		gm.scaleDown = Ui.Anim("scaleDown", 0.5f, Vector3.zero);
+		gm.hintPopUpAnim = Ui.Anim("hintPopUpAnim", scale: Vector3.one);
+		gm.scaleUp = Ui.Anim("scaleUp", scale: Vector3.one);
+		gm.scaleDown = Ui.Anim("scaleDown", scale: Vector3.zero);
 		gm.tileBlastGolden = Ui.Anim("tileBlastGolden");
 		gm.tileBlastSimple = Ui.Anim("tileBlastSimple");
-		gm.powerUpPopup = Ui.Anim("powerUpPopup", 0.5f, Vector3.one);
-		gm.storyAnimUp = Ui.Anim("storyAnimUp", 0.5f, Vector3.one);
-		gm.storyTransFadeIn = Ui.Anim("storyTransFadeIn", 0.5f, Vector3.one);
+		gm.powerUpPopup = Ui.Anim("powerUpPopup", scale: Vector3.one);
+		gm.storyAnimUp = Ui.Anim("storyAnimUp", scale: Vector3.one);
+		gm.storyTransFadeIn = Ui.Anim("storyTransFadeIn", scale: Vector3.one);
 		gm.powerUpSlideUp = Ui.Anim("powerUpSlideUp");
 		gm.powerUpSlideDown = Ui.Anim("powerUpSlideDown");
 		gm.infoUp = Ui.Anim("infoUp");
@@ -221,8 +221,8 @@ public static class GamePlayScene
 		AutoType type = gm.storyGo.AddComponent<AutoType>();
 		type.storyPanel = gm.storyGo.GetComponent<Animator>();
 		type.storyTran = gm.storyTransGO.GetComponent<Animator>();
-		type.storyAnimDown = Ui.Anim("storyAnimDown", 0.5f, Vector3.zero);
-		type.storyTransFadeOut = Ui.Anim("storyTransFadeOut", 0.5f, Vector3.zero);
+		type.storyAnimDown = Ui.Anim("storyAnimDown", scale: Vector3.zero);
+		type.storyTransFadeOut = Ui.Anim("storyTransFadeOut", scale: Vector3.zero);
 		type.textGO = Ui.Text("StoryText", gm.storyGo).gameObject;
 		type.personImg = Ui.Add<Image>("Person", gm.storyGo);
 		type.policman = new Sprite("policman", 100, 100);

@@ -9,8 +9,8 @@ public static class StageScene
 		GameObject canvas = Ui.Rect("Canvas");
 		LevelScreenManager manager = Ui.Go("LevelScreenManager").AddComponent<LevelScreenManager>();
 		manager.buttonSound = Ui.Audio("ButtonSound", manager.gameObject, Ui.Clip("buttonClick", 0.2f));
-		manager.popUpScaleUp = Ui.Anim("popUpScaleUp", 0.5f, Vector3.one);
-		manager.transFadeIn = Ui.Anim("transFadeIn", 0.5f, Vector3.one);
+		manager.popUpScaleUp = Ui.Anim("popUpScaleUp", scale: Vector3.one);
+		manager.transFadeIn = Ui.Anim("transFadeIn", scale: Vector3.one);
 		manager.LevelSparkleEffect = Ui.Anim("LevelSparkleEffect", 1);
 
 		// The sparkle prefab that marks the current level.
