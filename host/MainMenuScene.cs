@@ -9,12 +9,12 @@ public static class MainMenuScene
 {
 	public static void Build()
 	{
-		AudioClip inGame = Ui.Clip("inGame", 60);
-		AudioSource bg = Ui.Audio("SoundManager", null, inGame);
+		AudioClip gui = Ui.Clip("Gui", 60);
+		AudioSource bg = Ui.Audio("SoundManager", null, gui);
 		bg.loop = true;
 		SoundManager sm = bg.gameObject.AddComponent<SoundManager>();
-		sm.inGame = inGame;
-		sm.Gui = Ui.Clip("Gui", 60);
+		sm.inGame = Ui.Clip("inGame", 60);
+		sm.Gui = gui;
 
 		AudioSource ac = Ui.Audio("AC", null, Ui.Clip("menuIntro", 2));
 		ac.gameObject.AddComponent<AC>().otherClip = Ui.Clip("menuLoop", 2);

@@ -86,6 +86,8 @@ public class AutoType : MonoBehaviour {
         string original_message = txt;
         // The field is cleared after its value is copied, so the copy still holds the full line.
         txt = string.Empty;
+        // A line still being typed stops, so only the new line writes the label.
+        StopAllCoroutines();
         StartCoroutine(TypeText(original_message,txt));
     }
 

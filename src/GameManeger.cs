@@ -1385,8 +1385,7 @@ public class GameManeger : MonoBehaviour
             }
         }
 
-        // Starts at pair index 1, so pair 0 is never chosen.
-        for (int i = 1; i < PatternHelper.instance.pairFirstElement.Count; i++)
+        for (int i = 0; i < PatternHelper.instance.pairFirstElement.Count; i++)
         {
             if (PatternHelper.instance.pairFirstElement[i].layerNum == activeLayerCount && LevelManager.instance.tileInfo[activeLayerCount].tiles[PatternHelper.instance.pairFirstElement[i].i, PatternHelper.instance.pairFirstElement[i].j].activeSelf)
             {
@@ -2312,8 +2311,8 @@ public class GameManeger : MonoBehaviour
             }
             else
             {
-                currentGo.GetComponent<Animator>().runtimeAnimatorController = tileBlastSimple;
-                prevGo.GetComponent<Animator>().runtimeAnimatorController = tileBlastSimple;
+                currentGo.GetComponent<Animator>().runtimeAnimatorController = tileBlastGolden;
+                prevGo.GetComponent<Animator>().runtimeAnimatorController = tileBlastGolden;
             }
 
 

@@ -448,7 +448,7 @@ public class MainMenuHanlder : MonoBehaviour
         // The comparison is exact and case-sensitive.
         for (int i = 0; i < DataManager.instance.username.Length; i++)
         {
-            if (DataManager.instance.username[i] == userName)
+            if (DataManager.instance.userNameExist[i] && DataManager.instance.username[i] == userName)
             {
                 return true;
             }
@@ -485,9 +485,13 @@ public class MainMenuHanlder : MonoBehaviour
                 }
             }
         }
-        welcomPopup.GetComponent<Animator>().runtimeAnimatorController = popUp;
-        introTrans.GetComponent<Animator>().runtimeAnimatorController = fade;
-        introTrans.enabled = true;
+        // The intro plays only for a profile never chosen before.
+        if (DataManager.instance.isUserNew[userIndex])
+        {
+            welcomPopup.GetComponent<Animator>().runtimeAnimatorController = popUp;
+            introTrans.GetComponent<Animator>().runtimeAnimatorController = fade;
+            introTrans.enabled = true;
+        }
         DataManager.instance.activeUser = DataManager.instance.username[userIndex];
         welcomeText.text = "Welcome " + DataManager.instance.activeUser;
         changeProfileClick.text = "If you are not " + DataManager.instance.activeUser + ", Click here";

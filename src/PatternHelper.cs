@@ -438,8 +438,9 @@ public class PatternHelper : MonoBehaviour {
 
 
 		// Walking backwards, even indices go to the first list and odd indices to the second, so
-		// the two lists line up index by index as pairs.
-		for(int p= layerCheck.Count-1;p>=0;p--)
+		// the two lists line up index by index as pairs. An odd last entry, left without a partner,
+		// goes to neither list, so both lists keep one length and its tile is not shown again.
+		for(int p= layerCheck.Count-1-layerCheck.Count%2;p>=0;p--)
 		{
 			if(p%2==0)
 			{

@@ -107,8 +107,8 @@ public class SetColliders : MonoBehaviour
 			transform.parent.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled=true;
 		}
 
-		// prevI>0 skips row 1, so rows from 2 down get the vertical shadow offset.
-		if(prevI>0 && LevelManager.instance.tileInfo[layerIndex].tiles[prevI,j].activeSelf)
+		// Every row below row 0 gets the vertical shadow offset.
+		if(prevI>-1 && LevelManager.instance.tileInfo[layerIndex].tiles[prevI,j].activeSelf)
 		{
 			transform.parent.transform.GetChild(1).transform.localPosition=new Vector3(0,-0.05f,0);
 		}

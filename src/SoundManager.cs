@@ -21,6 +21,7 @@ public class SoundManager : MonoBehaviour {
 				if (_instance == null)
 				{
 					GameObject singleton = new GameObject();
+					singleton.AddComponent<AudioSource>();
 					_instance = singleton.AddComponent<SoundManager>();
 					singleton.name = "SoundManager";
 				}
@@ -43,10 +44,10 @@ public class SoundManager : MonoBehaviour {
 	public void Play() {
 			// Chooses the clip by the loaded scene's name.
 			if(Application.loadedLevelName=="GamePlay"){
-			bgSound.clip = Gui;
+			bgSound.clip = inGame;
 			bgSound.Play();
 		}else{
-			bgSound.clip = inGame;
+			bgSound.clip = Gui;
 			bgSound.Play();
 		}
 		bgSound.volume = .5f;

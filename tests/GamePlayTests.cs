@@ -311,7 +311,10 @@ public class GamePlayTests
 		Assert.True(story.text.Length < second.Length);
 		game.Run("wait 2");
 		Assert.Equal(second, story.text);
-		for (int i = 0; i < 5; i++) game.Run("click Next", "wait 3");
+		// Next while a longer line is still typing: only the new, shorter line is left.
+		game.Run("click Next", "wait 0.1", "click Next", "wait 3");
+		Assert.Equal("Tough nut to crack until I crack his nut. Then we will see.", story.text);
+		for (int i = 0; i < 3; i++) game.Run("click Next", "wait 3");
 		Assert.Equal("No police allowed in until I say so now. Let me investigate and see what I can find", story.text);
 		game.Run("click Next");
 		Assert.True(Gm.timerBool && DataManager.instance.storyShown[0, 0]);
@@ -348,18 +351,18 @@ public class GamePlayTests
 	public void PauseStopsTheClockAndSoundTogglesActAtOnce()
 	{
 		using TestGame game = Play(0, 1);
-		Assert.Contains("SoundManager [playing Gui]", game.Run("show"));
+		Assert.Contains("SoundManager [playing inGame]", game.Run("show"));
 		string time = Gm.timerText.text;
 		Assert.Contains("Continue [button]", game.Run("click Pause", "wait 2", "show"));
 		Assert.Equal(time, Gm.timerText.text);
-		Assert.Contains("SoundManager [playing Gui, muted]", game.Run("click MuteSound", "show"));
+		Assert.Contains("SoundManager [playing inGame, muted]", game.Run("click MuteSound", "show"));
 		game.Run("click MuteOtherSound");
 		Assert.True(Gm.buttonSound.mute && Gm.popUpSound.mute);
 		Assert.Equal((false, false), (DataManager.instance.BgSound, DataManager.instance.OtherSound));
 		Assert.DoesNotContain("Continue", game.Run("click Continue", "wait 2", "show"));
 		Assert.NotEqual(time, Gm.timerText.text);
 		Gm.Function("LevelSelect");
-		Assert.Contains("SoundManager [playing inGame, muted]", game.Run("wait 1", "show"));
+		Assert.Contains("SoundManager [playing Gui, muted]", game.Run("wait 1", "show"));
 	}
 
 	[Fact]
@@ -409,6 +412,19 @@ public class GamePlayTests
 		Assert.Equal(5, DataManager.instance.achivmentPopCount[0]);
 		Assert.Equal(5, cells.Count(c => !c.isOn));
 		Assert.True(cells[5].isOn);
+	}
+
+	[Fact]
+	public void ADealWithAnUnpairedTileShowsItsPairsAndLeavesThatTileOut()
+	{
+		using TestGame game = Play(0, 1);
+		// One layer with three open cells: the last one placed has no partner.
+		int[,] grid = new int[4, 8];
+		grid[0, 0] = grid[1, 1] = grid[2, 2] = 2;
+		PatternHelper.instance.CreateSolvablePattern(new[] { grid }, LevelManager.instance.tileInfo, true);
+		game.Run("wait 2");
+		Assert.Equal((3, 1, 1), (PatternHelper.instance.layerCheck.Count, PatternHelper.instance.pairFirstElement.Count, PatternHelper.instance.pairSecondElement.Count));
+		Assert.Equal(2, Tiles().Count(t => t.GetComponent<SpriteRenderer>().enabled));
 	}
 
 	[Fact]

@@ -88,6 +88,11 @@ public class MenuTests
 		// Bob is chosen for the first time, so his intro plays.
 		Assert.True(Find<Image>("introTrans").enabled);
 		Assert.Equal("popUp", Find<Animator>("welcomPopup").runtimeAnimatorController.name);
+		// Once the fade is over, going back to Ann, chosen before, plays no intro.
+		Find<Image>("introTrans").enabled = false;
+		game.Run("click ProfileScreen", "click Ann", "click changeProfile");
+		Assert.Equal("Ann", DataManager.instance.activeUser);
+		Assert.False(Find<Image>("introTrans").enabled);
 	}
 
 	[Fact]
@@ -111,8 +116,8 @@ public class MenuTests
 	{
 		using TestGame game = WithAnn();
 		game.Run("click Options");
-		Assert.Contains("SoundManager [playing inGame, muted]", game.Run("click MuteSound", "show"));
-		Assert.Contains("SoundManager [playing inGame]", game.Run("click MuteSound", "show"));
+		Assert.Contains("SoundManager [playing Gui, muted]", game.Run("click MuteSound", "show"));
+		Assert.Contains("SoundManager [playing Gui]", game.Run("click MuteSound", "show"));
 		Assert.Contains("buttonSound [playing buttonClick]", game.Run("click MuteOtherSound", "click MuteOtherSound", "show"));
 		game.Run("click MuteSound", "click MuteOtherSound", "click traditional", "click SwitchCursor", "click SwitchFullScreen", "click OptionOK");
 		Assert.Equal("arrow", Cursor.texture.name);
