@@ -32,13 +32,9 @@ public class AchimentScreenHandler :MonoBehaviour {
 		for (int i = 0; i < DataManager.instance.achivementBool.Length; i++) {
 			
 						if (DataManager.instance.achivementBool [i]) {
-								Color achGreyColor = achivementContainer [i].GetComponent<Image> ().color;
-								achGreyColor = new Color (1, 1, 1, 1);
-								achivementContainer [i].GetComponent<Image> ().color = achGreyColor;
+								achivementContainer [i].GetComponent<Image> ().color = new Color (1, 1, 1, 1);
 						} else {
-								Color achGreyColor = achivementContainer [i].GetComponent<Image> ().color;
-								achGreyColor = new Color (0, 0, 0, .5f);
-								achivementContainer [i].GetComponent<Image> ().color = achGreyColor;
+								achivementContainer [i].GetComponent<Image> ().color = new Color (0, 0, 0, .5f);
 						}
 				}
 		if (previousScreenName == "GamePlay") {

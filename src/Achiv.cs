@@ -42,9 +42,7 @@ public class Achiv : MonoBehaviour {
 			achivImage[i] = achivmentGrid[i].GetComponent<Image>();
 				achivImage[i].sprite  = achivGridSprite [i];
 			achivmentGrid[i].name = ""+i;
-			Color temp = achivImage[i].color ; 
-			temp = new Color (0, 0, 0, .5f);
-			achivImage[i].color = temp ;
+			achivImage[i].color = new Color (0, 0, 0, .5f);
 			achivmentGrid[i].GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 
 
@@ -55,13 +53,13 @@ public class Achiv : MonoBehaviour {
 	/// <summary>
 	/// Load  Achiment Image When  from resourse on startime
 	/// </summary>
-	/// <param name="noOfTiles">No of tiles</param>
-	private void LoadAchimentImgFromResources(int noOfTiles)
+	/// <param name="noOfImages">No of images</param>
+	private void LoadAchimentImgFromResources(int noOfImages)
 		{
 				achivGridSprite = null;
-				achivGridSprite = new Sprite[noOfTiles];
+				achivGridSprite = new Sprite[noOfImages];
 				
-				for (int i = 0; i < noOfTiles; i++) {
+				for (int i = 0; i < noOfImages; i++) {
 						achivGridSprite [i] = Resources.Load<Sprite> ("Achievements/achievement_"+(DataManager.instance.currentStageNo+1)+"/achievement_" + (i+1));
 				}
 		}
@@ -77,9 +75,7 @@ public class Achiv : MonoBehaviour {
 						if (i < DataManager.instance.currentLevelNo + 1)
 						{
 
-								Color temp = achivImage[i].color ; 
-								temp = new Color (1, 1, 1, 1);
-								achivImage[i].color = temp ;
+								achivImage[i].color = new Color (1, 1, 1, 1);
 						}
 				}
 		}

@@ -10,13 +10,13 @@ public class CheckButtonNAme : MonoBehaviour
     void Start()
     {
         myButton = GetComponent<Button>();
-        myButton.onClick.AddListener(() => Name());
+        myButton.onClick.AddListener(() => SelectLevel());
     }
 
-    void Name()
+    void SelectLevel()
     {
         // int.Parse throws on an empty or non-numeric label.
-        LevelScreenManager.instance.levelSelected = int.Parse(string.Empty + gameObject.transform.GetChild(0).GetComponent<Text>().text);
+        LevelScreenManager.instance.levelSelected = int.Parse(gameObject.transform.GetChild(0).GetComponent<Text>().text);
     }
 
 }
