@@ -86,10 +86,10 @@ public class AchivemnetGridIngame : MonoBehaviour {
 		// Integer division drops a partial last row and spacing is ignored. For stage 0, 78 / 13 =
 		// 6 rows gives 650 x 300.
 		rt.sizeDelta = new Vector2(cell_size.x * columnCount, (cell_size.y) * (numberOfObj/columnCount));
-			Vector2 Parent = transform.parent.GetComponent<RectTransform>().sizeDelta;
+			Vector2 parentSize = transform.parent.GetComponent<RectTransform>().sizeDelta;
 			// Offsets by half the size difference. A parent of 800 x 600 with a 650 x 300 grid
 			// gives (75, -150).
-			rt.anchoredPosition = new Vector2 (Parent.x / 2 - rt.sizeDelta.x / 2, -(Parent.y / 2 - rt.sizeDelta.y / 2));
+			rt.anchoredPosition = new Vector2 (parentSize.x / 2 - rt.sizeDelta.x / 2, -(parentSize.y / 2 - rt.sizeDelta.y / 2));
 
 		// Turns off the toggle of every cell below this stage's stored pop count, so reveals saved
 		// earlier show again after a load.

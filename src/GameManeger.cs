@@ -225,7 +225,7 @@ public class GameManeger : MonoBehaviour
 
     public bool targetComplete;
     private bool shuffleTried;
-    private string con;
+    private string gridText;
     public bool isRunning;
 
     /// <summary>
@@ -1741,16 +1741,16 @@ public class GameManeger : MonoBehaviour
     {
         for (int i = 0; i < arr.Length; i++)
         {
-            con = string.Empty;
+            gridText = string.Empty;
             for (int j = 0; j < arr[i].GetLength(0); j++)
             {
                 for (int k = 0; k < arr[i].GetLength(1); k++)
                 {
-                    con = con + "     " + arr[i][j, k];
+                    gridText = gridText + "     " + arr[i][j, k];
                 }
-                con += "\n";
+                gridText += "\n";
             }
-            array[i].text = con;
+            array[i].text = gridText;
         }
     }
     /// <summary>

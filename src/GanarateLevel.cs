@@ -12,7 +12,7 @@ public class GanarateLevel : MonoBehaviour {
 
     public void CreateNewLevel( GameObject[] layerContainer ,  GameObject[,] tileGameObject , bool[,] openTile , GameObject tilePrefab, GameObject layer ,int levelNum,int layerNo, int stageNo)
     {
-        int z = 0;
+        int order = 0;
 
         layerContainer[ layerNo ] = (GameObject)Instantiate( layer );
         layerContainer[ layerNo ].name = "Layer" + layerNo;
@@ -30,29 +30,29 @@ public class GanarateLevel : MonoBehaviour {
                 // The sorting layer name is the number layerNo + i, so layer 1 row 2 and layer 2
                 // row 1 share sorting layer "3"; a layer with that name must exist for each sum.
                 tileGameObject[ i , j ].GetComponent<SpriteRenderer>().sortingLayerName = "" + ( layerNo + i);
-                // z starts at 0 and drops by one per column, so within a row a tile on the left
-                // draws over the one to its right.
-                tileGameObject[ i , j ].GetComponent<SpriteRenderer>().sortingOrder = z;
+                // The order starts at 0 and drops by one per column, so within a row a tile on the
+                // left draws over the one to its right.
+                tileGameObject[ i , j ].GetComponent<SpriteRenderer>().sortingOrder = order;
                 tileGameObject[ i , j ].transform.GetChild( 0 ).GetComponent<SpriteRenderer>().sortingLayerName = "" + ( layerNo + i);
-                tileGameObject[ i , j ].transform.GetChild( 0 ).GetComponent<SpriteRenderer>().sortingOrder = z + 1;
+                tileGameObject[ i , j ].transform.GetChild( 0 ).GetComponent<SpriteRenderer>().sortingOrder = order + 1;
                 tileGameObject[ i , j ].transform.GetChild( 1 ).GetComponent<SpriteRenderer>().sortingLayerName = "" + ( layerNo + i);
                 tileGameObject[ i , j ].transform.GetChild( 1 ).GetComponent<SpriteRenderer>().enabled = false;
                 // Child 1 draws one step below its tile and child 2 one step above it, the same
                 // step as child 0.
-                tileGameObject[ i , j ].transform.GetChild( 1 ).GetComponent<SpriteRenderer>().sortingOrder = z - 1;
+                tileGameObject[ i , j ].transform.GetChild( 1 ).GetComponent<SpriteRenderer>().sortingOrder = order - 1;
                 tileGameObject[ i , j ].transform.GetChild( 2 ).GetComponent<SpriteRenderer>().sortingLayerName = "" + ( layerNo + i);
-                tileGameObject[ i , j ].transform.GetChild( 2 ).GetComponent<SpriteRenderer>().sortingOrder = z + 1;
+                tileGameObject[ i , j ].transform.GetChild( 2 ).GetComponent<SpriteRenderer>().sortingOrder = order + 1;
                 tileGameObject[ i , j ].transform.GetChild( 2 ).gameObject.SetActive(false);
                 tileGameObject[ i , j ].transform.GetChild ( 2 ).GetComponent<Animator>().enabled = false;
                 openTile[ i , j ] = false;
-                z--;
+                order--;
                 SetColliders.instance.i = i;
                 SetColliders.instance.j = j;
                 SetColliders.instance.layerIndex = layerNo;
             }
             // The order restarts at 0 for every row, since each row already has its own sorting
             // layer.
-            z = 0;
+            order = 0;
         }
         // The layer is recorded before CreateLayerStructure runs, so that call can already find it
         // in tileInfo.

@@ -103,11 +103,11 @@ public partial class LevelConstructor : MonoBehaviour
 
 	}
 
-	private void LoadBackgroundFromResources(int levelNum){
+	private void LoadBackgroundFromResources(int stageNo){
 		backgroundSprite = null;
 
-		// Resources.Load returns null when no sprite exists for this level number.
-		backgroundSprite= Resources.Load<Sprite>("Bg/Level_"+levelNum);
+		// Resources.Load returns null when no sprite exists for this stage number.
+		backgroundSprite= Resources.Load<Sprite>("Bg/Level_"+stageNo);
 
 		SetBackgroundImage.instance.SetBackground (backgroundSprite);
 	}

@@ -32,12 +32,12 @@ public class PatternHelper : MonoBehaviour {
 	public List<GameObject> element = new List<GameObject>();
 	public List<GameObject> mathchedGameobject = new List<GameObject>();
 
-	string con;
+	string gridText;
 	string cn2;
 	/// <summary>
 	/// A sample three-layer layout used only by click and ShowArray, filled in Start.
 	/// </summary>
-	int[][,] arr2 = new int[3][,];
+	int[][,] sampleLayout = new int[3][,];
 
 	public Sprite goldenTile, tile;
 
@@ -56,22 +56,22 @@ public class PatternHelper : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		arr2[0]= new int[,] { {2,3,3,3,3,3,3,2},{2,3,3,3,3,3,3,2},{2,3,3,3,3,3,3,2},{2,3,3,3,3,3,3,2} };
-		arr2[1] = new int[,] { {0,2,3,3,3,3,2,0},{0,2,3,3,3,3,2,0},{0,2,3,3,3,3,2,0},{0,2,3,3,3,3,2,0} };
+		sampleLayout[0]= new int[,] { {2,3,3,3,3,3,3,2},{2,3,3,3,3,3,3,2},{2,3,3,3,3,3,3,2},{2,3,3,3,3,3,3,2} };
+		sampleLayout[1] = new int[,] { {0,2,3,3,3,3,2,0},{0,2,3,3,3,3,2,0},{0,2,3,3,3,3,2,0},{0,2,3,3,3,3,2,0} };
 
-		arr2[2] = new int[,]{ { 0, 0, 2, 0, 0, 2, 0, 0 }, { 0, 0, 2, 0, 0, 2, 0, 0 }, { 0, 0, 2, 0, 0, 2, 0, 0 }, { 0, 0, 2, 0, 0, 2, 0, 0 } };
+		sampleLayout[2] = new int[,]{ { 0, 0, 2, 0, 0, 2, 0, 0 }, { 0, 0, 2, 0, 0, 2, 0, 0 }, { 0, 0, 2, 0, 0, 2, 0, 0 }, { 0, 0, 2, 0, 0, 2, 0, 0 } };
 	}
 
 	/// <summary>
-	/// Applies the oldest recorded placement to arr2 and prints the grids, so generation can be
-	/// stepped through one tile at a time.
+	/// Applies the oldest recorded placement to sampleLayout and prints the grids, so generation can
+	/// be stepped through one tile at a time.
 	/// </summary>
 	public void click () {
 		if (layerCheck.Count > 0) {
-			AssignValueCheck(layerCheck[0].layerNum, layerCheck[0].i, layerCheck[0].j, arr2, layerCheck[0].val);
+			AssignValueCheck(layerCheck[0].layerNum, layerCheck[0].i, layerCheck[0].j, sampleLayout, layerCheck[0].val);
 			layerCheck.Remove (layerCheck [0]);
 		}
-		ShowArray (arr2, resultingArr);
+		ShowArray (sampleLayout, resultingArr);
 	}
 	
 	void Update () {
@@ -108,9 +108,9 @@ public class PatternHelper : MonoBehaviour {
 
 		// Layers are filled from the top one (highest index) down, so a pair can use a cell on the
 		// layer just below the current one.
-		for (int tem = (arr.Length- 1); tem >= 0; tem--)
+		for (int layer = (arr.Length- 1); layer >= 0; layer--)
 		{
-			SearchOpenTilesInArray(arr[tem]);
+			SearchOpenTilesInArray(arr[layer]);
 			if (arrValue.Count % 2 == 0)
 			{
 				noOfCardsInEachLayer = arrValue.Count / 2;
@@ -144,17 +144,17 @@ public class PatternHelper : MonoBehaviour {
 				if(arrValue.Count>0)
 				{
 					randValue = GetRandomValue(arrValue);
-					AssignValue(randValue, arr[tem], tileInfo[tem].tiles,val);
-					layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue.i, randValue.j, val));
+					AssignValue(randValue, arr[layer], tileInfo[layer].tiles,val);
+					layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue.i, randValue.j, val));
 
 					arrValue.Remove (randValue);
 				}
 
-				if(tem>0)
+				if(layer>0)
 				{
 					numOfIter--;
 
-					if (tem > 0)
+					if (layer > 0)
 					{
 						// From level 3 on, when not shuffling, half of the pairs on average put
 						// their second tile on a covered cell (3) of the layer below.
@@ -162,7 +162,7 @@ public class PatternHelper : MonoBehaviour {
 						{
 							// Cells that are 3 are collected here, not 2, so the partner can be a
 							// tile that is still covered.
-							SearchClosedTilesInArrayExclude(arr[tem - 1], randValue.i, randValue.j, arrValueExcludeClosed);
+							SearchClosedTilesInArrayExclude(arr[layer - 1], randValue.i, randValue.j, arrValueExcludeClosed);
 
 							print("a");
 
@@ -170,8 +170,8 @@ public class PatternHelper : MonoBehaviour {
 							{
 
 								randValueExclude = GetRandomValue(arrValueExcludeClosed);
-								AssignClosedValueExclude(randValue, randValueExclude, arr[tem - 1], tileInfo[tem - 1].tiles, val);
-								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem - 1, randValueExclude.i, randValueExclude.j, val));
+								AssignClosedValueExclude(randValue, randValueExclude, arr[layer - 1], tileInfo[layer - 1].tiles, val);
+								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer - 1, randValueExclude.i, randValueExclude.j, val));
 							}
 							else
 							{
@@ -181,20 +181,20 @@ public class PatternHelper : MonoBehaviour {
 									// to the same layer. The exclude search first skips every cell
 									// in the same row or column as the first tile. If no cell is
 									// left, any open cell is used.
-									SearchOpenTilesInArrayExclude(arr[tem], randValue.i, randValue.j, arrValueExcludeSameLayer);
+									SearchOpenTilesInArrayExclude(arr[layer], randValue.i, randValue.j, arrValueExcludeSameLayer);
 									if(arrValueExcludeSameLayer.Count>0)
 									{
 										randValue3 = GetRandomValue(arrValueExcludeSameLayer);
 
-										AssignValueExclude(randValue, randValue3, arr[tem], tileInfo[tem].tiles, val);
+										AssignValueExclude(randValue, randValue3, arr[layer], tileInfo[layer].tiles, val);
 										arrValue.Remove(randValue3);
-										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue3.i, randValue3.j, val));
+										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue3.i, randValue3.j, val));
 									}else
 									{
 										randValue3 = GetRandomValue(arrValue);
-										AssignValue(randValue3,arr[tem],tileInfo[tem].tiles, val);
+										AssignValue(randValue3,arr[layer],tileInfo[layer].tiles, val);
 										arrValue.Remove(randValue3);
-										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue3.i, randValue3.j, val));
+										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue3.i, randValue3.j, val));
 									}
 								}
 								
@@ -208,7 +208,7 @@ public class PatternHelper : MonoBehaviour {
 							// is always searched on this path.
 							if (DataManager.instance.currentLevelNo > -1)
 							{
-								SearchOpenTilesInArrayExclude(arr[tem - 1], randValue.i, randValue.j, arrValueExclude);
+								SearchOpenTilesInArrayExclude(arr[layer - 1], randValue.i, randValue.j, arrValueExclude);
 
 							}
 
@@ -217,27 +217,27 @@ public class PatternHelper : MonoBehaviour {
 
 								randValueExclude = GetRandomValue(arrValueExclude);
 								print("b");
-								AssignValueExclude(randValue, randValueExclude, arr[tem - 1], tileInfo[tem - 1].tiles, val);
-								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem - 1, randValueExclude.i, randValueExclude.j, val));
+								AssignValueExclude(randValue, randValueExclude, arr[layer - 1], tileInfo[layer - 1].tiles, val);
+								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer - 1, randValueExclude.i, randValueExclude.j, val));
 							}
 							else
 							{
 								if(arrValue.Count>0)
 								{
-									SearchOpenTilesInArrayExclude(arr[tem], randValue.i, randValue.j, arrValueExcludeSameLayer);
+									SearchOpenTilesInArrayExclude(arr[layer], randValue.i, randValue.j, arrValueExcludeSameLayer);
 									if(arrValueExcludeSameLayer.Count>0)
 									{
 										randValue3 = GetRandomValue(arrValueExcludeSameLayer);
 
-										AssignValueExclude(randValue, randValue3, arr[tem], tileInfo[tem].tiles, val);
+										AssignValueExclude(randValue, randValue3, arr[layer], tileInfo[layer].tiles, val);
 										arrValue.Remove(randValue3);
-										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue3.i, randValue3.j, val));
+										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue3.i, randValue3.j, val));
 									}else
 									{
 										randValue3 = GetRandomValue(arrValue);
-										AssignValue(randValue3,arr[tem],tileInfo[tem].tiles, val);
+										AssignValue(randValue3,arr[layer],tileInfo[layer].tiles, val);
 										arrValue.Remove(randValue3);
-										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue3.i, randValue3.j, val));
+										layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue3.i, randValue3.j, val));
 									}
 								}
 								
@@ -248,20 +248,20 @@ public class PatternHelper : MonoBehaviour {
 					else {
 						if(arrValue.Count>0)
 						{
-							SearchOpenTilesInArrayExclude(arr[tem], randValue.i, randValue.j, arrValueExcludeSameLayer);
+							SearchOpenTilesInArrayExclude(arr[layer], randValue.i, randValue.j, arrValueExcludeSameLayer);
 							if(arrValueExcludeSameLayer.Count>0)
 							{
 								randValue2 = GetRandomValue(arrValueExcludeSameLayer);
 
-								AssignValueExclude(randValue, randValue2, arr[tem], tileInfo[tem].tiles, val);
+								AssignValueExclude(randValue, randValue2, arr[layer], tileInfo[layer].tiles, val);
 								arrValue.Remove(randValue2);
-								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue2.i, randValue2.j, val));
+								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue2.i, randValue2.j, val));
 							}else
 							{
 								randValue2 = GetRandomValue(arrValue);
-								AssignValue(randValue2,arr[tem],tileInfo[tem].tiles, val);
+								AssignValue(randValue2,arr[layer],tileInfo[layer].tiles, val);
 								arrValue.Remove(randValue2);
-								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue2.i, randValue2.j, val));
+								layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue2.i, randValue2.j, val));
 							}
 						}
 						
@@ -271,20 +271,20 @@ public class PatternHelper : MonoBehaviour {
 					numOfIter2--;
 					if(arrValue.Count>0)
 					{
-						SearchOpenTilesInArrayExclude(arr[tem], randValue.i, randValue.j, arrValueExcludeSameLayer);
+						SearchOpenTilesInArrayExclude(arr[layer], randValue.i, randValue.j, arrValueExcludeSameLayer);
 						if(arrValueExcludeSameLayer.Count>0)
 						{
 							randValue4 = GetRandomValue(arrValueExcludeSameLayer);
 
-							AssignValueExclude(randValue, randValue4, arr[tem], tileInfo[tem].tiles, val);
+							AssignValueExclude(randValue, randValue4, arr[layer], tileInfo[layer].tiles, val);
 							arrValue.Remove(randValue4);
-							layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue4.i, randValue4.j, val));
+							layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue4.i, randValue4.j, val));
 						}else
 						{
 							randValue4 = GetRandomValue(arrValue);
-							AssignValue(randValue4,arr[tem],tileInfo[tem].tiles, val);
+							AssignValue(randValue4,arr[layer],tileInfo[layer].tiles, val);
 							arrValue.Remove(randValue4);
-							layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, tem, randValue4.i, randValue4.j, val));									}
+							layerCheck.Add(new ActiveCardInformationContainer(layerCheck.Count, layer, randValue4.i, randValue4.j, val));									}
 						
 					}
 					
@@ -296,7 +296,7 @@ public class PatternHelper : MonoBehaviour {
 				arrValueExcludeClosed.Clear();
 				arrValue.Clear();
 				
-				SearchOpenTilesInArray(arr[tem]);
+				SearchOpenTilesInArray(arr[layer]);
 			}
 			arrValue.Clear();
 		}
@@ -767,52 +767,49 @@ public class PatternHelper : MonoBehaviour {
 	{
 		for (int k = 0; k < arr.Length; k++)
 		{
-			con = string.Empty;
+			gridText = string.Empty;
 			
 			for (int i = 0; i < arr[k].GetLength(0); i++)
 			{
 				for (int j = 0; j < arr[k].GetLength(1); j++)
 				{
-					con = con + "     " + arr[k][i, j];
+					gridText = gridText + "     " + arr[k][i, j];
 				}
 				
-				con = con + "\n";
+				gridText = gridText + "\n";
 			}
-			array[k].text = con;
+			array[k].text = gridText;
 		}
 	}
 	
-	/// <summary>
-	/// The arguments are layer, row and column, in that order.
-	/// </summary>
-	void AssignValueCheck(int i, int j, int k,int[][,] arr,int val)
+	void AssignValueCheck(int layer, int row, int col,int[][,] arr,int val)
 	{
-		if(arr[i][j,k] == 2)
+		if(arr[layer][row,col] == 2)
 		{
-			arr[i][j,k] = val;
+			arr[layer][row,col] = val;
 		}
 		
-		if((k+1) < arr[i].GetLength(1))
+		if((col+1) < arr[layer].GetLength(1))
 		{
-			if(arr[i][j,k+1] == 3)
+			if(arr[layer][row,col+1] == 3)
 			{
-				arr[i][j,k+1] = 2;
+				arr[layer][row,col+1] = 2;
 			}
 		}
-		// The left neighbour is opened only when j - 1 is above 0.
-		if((k-1) >0)
+		// The left neighbour is opened only when col - 1 is above 0.
+		if((col-1) >0)
 		{
-			if(arr[i][j,k-1] == 3)
+			if(arr[layer][row,col-1] == 3)
 			{
-				arr[i][j,k-1] = 2;
+				arr[layer][row,col-1] = 2;
 			}
 		}
 	}
 	
-	ReferanceContainer GetRandomValue(List<ReferanceContainer> array)
+	ReferanceContainer GetRandomValue(List<ReferanceContainer> cells)
 	{
-		int index = UnityEngine.Random.Range(0,array.Count);
-		return array[index];
+		int index = UnityEngine.Random.Range(0,cells.Count);
+		return cells[index];
 	}
 	
 	/// <summary>
