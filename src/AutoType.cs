@@ -92,17 +92,16 @@ public class AutoType : MonoBehaviour {
     }
 
     /// <summary>
-    /// The txt parameter hides the field of the same name. Letters build up in this local copy and
-    /// never touch the field.
+    /// Letters build up in typed and never touch the txt field.
     /// </summary>
-    IEnumerator TypeText(string message,string txt)
+    IEnumerator TypeText(string message,string typed)
     {
         foreach (char letter in message.ToCharArray())
         {
-            txt += letter;
+            typed += letter;
             // The whole line so far is written every step, so the label grows one character at a
             // time.
-            textGO.GetComponent<Text>().text = txt;
+            textGO.GetComponent<Text>().text = typed;
             // WaitForSeconds uses scaled time, so typing pauses while Time.timeScale is 0.
             yield return new WaitForSeconds(letterPause);
         }

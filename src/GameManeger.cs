@@ -2957,15 +2957,15 @@ public class GameManeger : MonoBehaviour
 
 
     //Loading Screen
-    public IEnumerator DisplayLoading(string Scene)
+    public IEnumerator DisplayLoading(string sceneName)
     {
         LoadingScreen.SetActive(true);
         LoadingSlider.value = 0f;
 		yield return new WaitForSeconds(3f);
-        AsyncOperation Async = Application.LoadLevelAsync(Scene);
-        while (!Async.isDone)
+        AsyncOperation loading = Application.LoadLevelAsync(sceneName);
+        while (!loading.isDone)
         {
-            LoadingSlider.value = Async.progress;
+            LoadingSlider.value = loading.progress;
             yield return null;
         }
     }
@@ -2974,10 +2974,10 @@ public class GameManeger : MonoBehaviour
     /// Uses Resources/Bg/Level_&lt;stage&gt; as the loading backdrop. If the asset is missing, the
     /// sprite is null.
     /// </summary>
-    private void LoadBackgroundFromResources(int levelNum)
+    private void LoadBackgroundFromResources(int stageNo)
     {
         backgroundSprite = null;
-        backgroundSprite = Resources.Load<Sprite>("Bg/Level_" + levelNum);
+        backgroundSprite = Resources.Load<Sprite>("Bg/Level_" + stageNo);
         LoadingScreen.transform.GetChild(0).GetComponent<Image>().sprite = backgroundSprite;
     }
 

@@ -143,9 +143,9 @@ public class LevelScreenManager : MonoBehaviour
         }
 		
         // The sparkle marks the current level and sits at (40, -40) inside that level's button.
-        GameObject go2 = Instantiate(levelspark) as GameObject;
-        go2.transform.SetParent(levelScreen[DataManager.instance.currentStageNo].transform.GetChild(2).transform.GetChild(DataManager.instance.currentLevelNo).transform);
-		go2.GetComponent<RectTransform>().anchoredPosition = new Vector2(40, -40);
+        GameObject sparkle = Instantiate(levelspark) as GameObject;
+        sparkle.transform.SetParent(levelScreen[DataManager.instance.currentStageNo].transform.GetChild(2).transform.GetChild(DataManager.instance.currentLevelNo).transform);
+		sparkle.GetComponent<RectTransform>().anchoredPosition = new Vector2(40, -40);
     }
 
 
@@ -181,18 +181,18 @@ public class LevelScreenManager : MonoBehaviour
     }
 
 
-    public void LoadLevel(int levelSelected)
+    public void LoadLevel(int levelNo)
     {
-        print(stageSelected + ":" + levelSelected);
+        print(stageSelected + ":" + levelNo);
         // Level 0 while DragSnapper's CurrentTarget is 0 becomes stage 0, level -5. That negative
         // value is stored and is handled by the clamp in Start and the check in NameAndLevelNo.
-        if (DragSnapper.instance.CurrentTarget == 0 && levelSelected == 0)
+        if (DragSnapper.instance.CurrentTarget == 0 && levelNo == 0)
         {
             stageSelected = 0;
-            levelSelected = -5;
+            levelNo = -5;
         }
         DataManager.instance.currentStageNo = stageSelected;
-        DataManager.instance.currentLevelNo = levelSelected;
+        DataManager.instance.currentLevelNo = levelNo;
         // The background is set before the coroutine turns the loading screen on.
         LoadBackgroundFromResources(stageSelected);
         DataManager.instance.Save();
@@ -234,26 +234,26 @@ public class LevelScreenManager : MonoBehaviour
         StopCoroutine("Ok");
     }
     //Loading Screen 
-    public IEnumerator DisplayLoading(string Scene)
+    public IEnumerator DisplayLoading(string sceneName)
     {
         LoadingScreen.SetActive(true);
         LoadingSlider.value = 0f;
         // There is a fixed 3 s pause before the scene load even begins.
         yield return new WaitForSeconds(3F);
-        AsyncOperation Async = Application.LoadLevelAsync(Scene);
+        AsyncOperation loading = Application.LoadLevelAsync(sceneName);
        
-        while (!Async.isDone)
+        while (!loading.isDone)
         {
             // The slider follows AsyncOperation.progress, which runs from 0 to 1.
-            LoadingSlider.value = Async.progress;
+            LoadingSlider.value = loading.progress;
             yield return null;
         }
     }
-    void LoadBackgroundFromResources(int levelNum)
+    void LoadBackgroundFromResources(int stageNo)
     {
         backgroundSprite = null;
         // Stage 3 loads "Bg/Level_3". A missing resource leaves the sprite null.
-        backgroundSprite = Resources.Load("Bg/Level_" + levelNum, typeof(Sprite)) as Sprite;
+        backgroundSprite = Resources.Load("Bg/Level_" + stageNo, typeof(Sprite)) as Sprite;
         // Child 0 of the loading screen is the background image.
         LoadingScreen.transform.GetChild(0).GetComponent<Image>().sprite = backgroundSprite;
     }

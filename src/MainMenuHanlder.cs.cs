@@ -49,7 +49,7 @@ public class MainMenuHanlder : MonoBehaviour
     public AudioSource popUpSound;
     public AudioClip buttonClick;
 
-    int addCount = 0;
+    int occupiedSlotCount = 0;
     public int userIndex;
     public Button addButton;
     public Button removeButton;
@@ -233,10 +233,10 @@ public class MainMenuHanlder : MonoBehaviour
     {
         // A name is rejected if it holds any character from this set. Letters, digits and spaces
         // pass.
-        Regex r = new Regex("[~`!@#$%^&*()-+=|\\{}':;.,<>/?]");
+        Regex specialCharPattern = new Regex("[~`!@#$%^&*()-+=|\\{}':;.,<>/?]");
 
         // The checks run in order: characters, then blank, then length of at most 10.
-        if (!r.IsMatch(userNameEntered.text))
+        if (!specialCharPattern.IsMatch(userNameEntered.text))
         {
             if (userNameEntered.text != string.Empty)
             {
@@ -285,23 +285,23 @@ public class MainMenuHanlder : MonoBehaviour
     /// The colour goes red, amber, red, amber, each for 0.2 s, then stays amber. The text is
     /// cleared after 2.2 s in all.
     /// </summary>
-    IEnumerator ColorSwicther(Text val)
+    IEnumerator ColorSwicther(Text label)
     {
-        val.color = new Color(1.0f, 0.0f, 0.0f);
+        label.color = new Color(1.0f, 0.0f, 0.0f);
         yield return new WaitForSeconds(0.2f);
-        val.color = new Color(1.0f, 0.8f, 0.0f);
+        label.color = new Color(1.0f, 0.8f, 0.0f);
         yield return new WaitForSeconds(0.2f);
-        val.color = new Color(1.0f, 0.0f, 0.0f);
+        label.color = new Color(1.0f, 0.0f, 0.0f);
         yield return new WaitForSeconds(0.2f);
-        val.color = new Color(1.0f, 0.8f, 0.0f);
+        label.color = new Color(1.0f, 0.8f, 0.0f);
         yield return new WaitForSeconds(0.2f);
-        val.color = new Color(1.0f, 0.8f, 0.0f);
+        label.color = new Color(1.0f, 0.8f, 0.0f);
         yield return new WaitForSeconds(0.2f);
-        val.color = new Color(1.0f, 0.8f, 0.0f);
+        label.color = new Color(1.0f, 0.8f, 0.0f);
         yield return new WaitForSeconds(0.2f);
-        val.color = new Color(1.0f, 0.8f, 0.0f);
+        label.color = new Color(1.0f, 0.8f, 0.0f);
         yield return new WaitForSeconds(1.0f);
-        val.text = string.Empty;
+        label.text = string.Empty;
         StopCoroutine("ColorSwicther");
     }
 
@@ -327,16 +327,16 @@ public class MainMenuHanlder : MonoBehaviour
                 profileName[i].gameObject.SetActive(false);
             }
         }
-        // addCount is a field, so it is reset after use. Add stays enabled while any slot is
-        // hidden, meaning free.
+        // occupiedSlotCount is a field, so it is reset after use. Add stays enabled while any slot
+        // is hidden, meaning free.
         for (int i = 0; i < profileName.Length; i++)
         {
             if (profileName[i].gameObject.activeSelf)
             {
-                addCount++;
+                occupiedSlotCount++;
             }
         }
-        if (addCount < profileName.Length)
+        if (occupiedSlotCount < profileName.Length)
         {
             addButton.interactable = true;
         }
@@ -344,7 +344,7 @@ public class MainMenuHanlder : MonoBehaviour
         {
             addButton.interactable = false;
         }
-        addCount = 0;
+        occupiedSlotCount = 0;
         profileSelectionScreen.SetActive(true);
     }
 
@@ -405,10 +405,10 @@ public class MainMenuHanlder : MonoBehaviour
                     {
                         if (profileName[i].gameObject.activeSelf)
                         {
-                            addCount++;
+                            occupiedSlotCount++;
                         }
                     }
-                    if (addCount < profileName.Length)
+                    if (occupiedSlotCount < profileName.Length)
                     {
                         addButton.interactable = true;
                     }
@@ -416,7 +416,7 @@ public class MainMenuHanlder : MonoBehaviour
                     {
                         addButton.interactable = false;
                     }
-                    addCount = 0;
+                    occupiedSlotCount = 0;
                     addProfileScreen.SetActive(false);
 
                 }
@@ -635,16 +635,16 @@ public class MainMenuHanlder : MonoBehaviour
     {
         // This counts visible profiles, not ticked toggles. Remove is enabled only when more than
         // one profile exists, so the last one cannot be removed.
-        int numToggleOn = 0;
+        int visibleProfileCount = 0;
         for (int i = 0; i < profileName.Length; i++)
         {
             if (profileName[i].gameObject.activeSelf)
             {
-                numToggleOn++;
+                visibleProfileCount++;
             }
         }
         addButton.interactable = false;
-        if (numToggleOn > 1)
+        if (visibleProfileCount > 1)
         {
             removeButton.interactable = true;
         }
