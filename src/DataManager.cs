@@ -20,7 +20,7 @@ public class DataManager : MonoBehaviour
     public int userIndex;
     public bool[] isUserNew = new bool[3];
 
-    string tp = "cc";		//User Data
+    string userDataFileName = "cc";
     public bool levelScreenPopUpBool;
     public int currentScore = 1000;
     public int currentStageNo;
@@ -73,9 +73,9 @@ public class DataManager : MonoBehaviour
                 Instance = FindObjectOfType<DataManager>();
                 if (Instance == null)
                 {
-                    GameObject data = new GameObject();
-                    Instance = data.AddComponent<DataManager>();
-                    data.name = "DataManager";
+                    GameObject singleton = new GameObject();
+                    Instance = singleton.AddComponent<DataManager>();
+                    singleton.name = "DataManager";
                 }
                 DontDestroyOnLoad(Instance.gameObject);
 
@@ -94,23 +94,23 @@ public class DataManager : MonoBehaviour
             //For first time User
             Debug.Log("First time Exicuted");
             PlayerPrefs.SetInt("firstTime", 1);
-            if (File.Exists(Application.persistentDataPath + "/" + tp + ".dat"))
+            if (File.Exists(Application.persistentDataPath + "/" + userDataFileName + ".dat"))
             {
                 Debug.Log("File Existed and Cleared");
-                File.Delete(Application.persistentDataPath + "/" + tp + ".dat");
+                File.Delete(Application.persistentDataPath + "/" + userDataFileName + ".dat");
             }
         }
 
         // The user list file must exist before LoadUser runs; an empty UserData is written so the
         // first load has something to read.
-        if (!File.Exists(Application.persistentDataPath + "/" + tp + ".dat"))
+        if (!File.Exists(Application.persistentDataPath + "/" + userDataFileName + ".dat"))
         {
 
             Debug.Log("Dat File creation Started");
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Create(Application.persistentDataPath + "/" + tp + ".dat");
-            UserData all = new UserData();
-            bf.Serialize(file, all);
+            FileStream file = File.Create(Application.persistentDataPath + "/" + userDataFileName + ".dat");
+            UserData userdata = new UserData();
+            bf.Serialize(file, userdata);
             file.Close();
             Debug.Log("Dat File Created");
         }
@@ -271,13 +271,13 @@ public class DataManager : MonoBehaviour
 
         BinaryFormatter bf = new BinaryFormatter();
         FileStream file;
-        if (!File.Exists(Application.persistentDataPath + "/" + tp + ".dat"))
+        if (!File.Exists(Application.persistentDataPath + "/" + userDataFileName + ".dat"))
         {
-            file = File.Create(Application.persistentDataPath + "/" + tp + ".dat");
+            file = File.Create(Application.persistentDataPath + "/" + userDataFileName + ".dat");
         }
         else
         {
-            file = File.Open(Application.persistentDataPath + "/" + tp + ".dat", FileMode.Open);
+            file = File.Open(Application.persistentDataPath + "/" + userDataFileName + ".dat", FileMode.Open);
         }
         UserData userdata = new UserData();
         userdata.activeUser = activeUser;
@@ -292,11 +292,11 @@ public class DataManager : MonoBehaviour
     public void LoadUser()
     {
 
-        if (File.Exists(Application.persistentDataPath + "/" + tp + ".dat"))
+        if (File.Exists(Application.persistentDataPath + "/" + userDataFileName + ".dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/" + tp + ".dat", FileMode.Open);
+            FileStream file = File.Open(Application.persistentDataPath + "/" + userDataFileName + ".dat", FileMode.Open);
             UserData userdata = (UserData)bf.Deserialize(file);
             file.Close();
 
