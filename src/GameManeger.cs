@@ -185,7 +185,7 @@ public class GameManeger : MonoBehaviour
     float timer;
     private int seconds;
     private int minutes;
-    private int gameWinCount;
+    private int goldenPairsRemoved;
 
     public bool timerBool,
                 powerUpUsed,
@@ -656,9 +656,7 @@ public class GameManeger : MonoBehaviour
                             {
                                 if (hit.collider.transform.GetChild(0).name.Contains("Gold"))
                                 {
-                                    // Same renderer as currentGo itself; the path goes through the
-                                    // child and back to its parent.
-                                    currentGo.transform.GetChild(0).gameObject.transform.parent.GetComponent<SpriteRenderer>().sprite = LevelConstructor.instance.ThematicBgSelected[10];
+                                    currentGo.transform.GetComponent<SpriteRenderer>().sprite = LevelConstructor.instance.ThematicBgSelected[10];
                                     if (sound.isOn)
                                     {
                                         cardClicked.clip = goldenTileClicked;
@@ -1299,12 +1297,12 @@ public class GameManeger : MonoBehaviour
     /// <summary>
     /// Pairs tile with an earlier open tile of the same name and turns on both glows (child 2).
     /// </summary>
-    void SearchPair(string tile, int index)
+    void SearchPair(string tileName, int index)
     {
         nameOfGO2.RemoveAt(index);
         for (int i = nameOfGO2.Count - 1; i >= 0; i--)
         {
-            if (nameOfGO2[i] == tile)
+            if (nameOfGO2[i] == tileName)
             {
                 tilePair[i].transform.GetChild(2).gameObject.SetActive(true);
                 tilePair[index].transform.GetChild(2).gameObject.SetActive(true);
@@ -1323,13 +1321,13 @@ public class GameManeger : MonoBehaviour
     /// Like SearchPair, but only lights the pair when hintClicked. matchedFound ends false if no
     /// partner exists; if the list is empty after removal, it stays unchanged.
     /// </summary>
-    void SearchPair2(string tile, int index)
+    void SearchPair2(string tileName, int index)
     {
         nameOfGO2.RemoveAt(index);
         for (int i = nameOfGO2.Count - 1; i >= 0; i--)
         {
             matchedFound = false;
-            if (nameOfGO2[i] == tile)
+            if (nameOfGO2[i] == tileName)
             {
                 if (hintClicked)
                 {
@@ -1362,7 +1360,7 @@ public class GameManeger : MonoBehaviour
         }
         randomRemovePowerUpUsed = true;
         powerUpUsed = true;
-        int activeLayerCount = 0;
+        int topActiveLayer = 0;
         hintButton.interactable = false;
         randomRemoveButton.interactable = false;
         shuffleButton.interactable = false;
@@ -1378,7 +1376,7 @@ public class GameManeger : MonoBehaviour
                 {
                     if (LevelManager.instance.tileInfo[i].tiles[j, k].activeSelf)
                     {
-                        activeLayerCount = i;
+                        topActiveLayer = i;
                         break;
                     }
                 }
@@ -1387,7 +1385,7 @@ public class GameManeger : MonoBehaviour
 
         for (int i = 0; i < PatternHelper.instance.pairFirstElement.Count; i++)
         {
-            if (PatternHelper.instance.pairFirstElement[i].layerNum == activeLayerCount && LevelManager.instance.tileInfo[activeLayerCount].tiles[PatternHelper.instance.pairFirstElement[i].i, PatternHelper.instance.pairFirstElement[i].j].activeSelf)
+            if (PatternHelper.instance.pairFirstElement[i].layerNum == topActiveLayer && LevelManager.instance.tileInfo[topActiveLayer].tiles[PatternHelper.instance.pairFirstElement[i].i, PatternHelper.instance.pairFirstElement[i].j].activeSelf)
             {
                 findPair.Add(PatternHelper.instance.pairFirstElement[i]);
                 findPair2.Add(PatternHelper.instance.pairSecondElement[i]);
@@ -1398,9 +1396,9 @@ public class GameManeger : MonoBehaviour
         // charged.
         if (!matched && findPair.Count > 0)
         {
-            int rand = 0;
-            currentGo = LevelManager.instance.tileInfo[findPair[rand].layerNum].tiles[findPair[rand].i, findPair[rand].j];
-            prevGo = LevelManager.instance.tileInfo[findPair2[rand].layerNum].tiles[findPair2[rand].i, findPair2[rand].j];
+            int pairIndex = 0;
+            currentGo = LevelManager.instance.tileInfo[findPair[pairIndex].layerNum].tiles[findPair[pairIndex].i, findPair[pairIndex].j];
+            prevGo = LevelManager.instance.tileInfo[findPair2[pairIndex].layerNum].tiles[findPair2[pairIndex].i, findPair2[pairIndex].j];
             if (DataManager.instance.TraditionalTile)
             {
                 currentGo.transform.GetComponent<SpriteRenderer>().sprite = tileSelected;
@@ -1489,23 +1487,23 @@ public class GameManeger : MonoBehaviour
     /// </summary>
     private void FindSelectedObjectPair(GameObject currentGo)
     {
-        int indexOfSelectedGo = currentGo.transform.GetChild(0).GetComponent<SetColliders>().layerIndex;
+        int selectedLayer = currentGo.transform.GetChild(0).GetComponent<SetColliders>().layerIndex;
         int i = currentGo.transform.GetChild(0).GetComponent<SetColliders>().i;
         int j = currentGo.transform.GetChild(0).GetComponent<SetColliders>().j;
-        bool firstBool = false;
+        bool selectedIsFirst = false;
         int pairMatchIndex = 0;
         // No break, so if the tile appears more than once, the last matching pair index wins. If
         // it isn't found, pair 0 is used.
         for (int k = 0; k < PatternHelper.instance.pairFirstElement.Count; k++)
         {
-            if (PatternHelper.instance.pairFirstElement[k].layerNum == indexOfSelectedGo &&
+            if (PatternHelper.instance.pairFirstElement[k].layerNum == selectedLayer &&
                 PatternHelper.instance.pairFirstElement[k].i == i &&
                 PatternHelper.instance.pairFirstElement[k].j == j)
             {
-                firstBool = true;
+                selectedIsFirst = true;
                 pairMatchIndex = k;
             }
-            if (PatternHelper.instance.pairSecondElement[k].layerNum == indexOfSelectedGo &&
+            if (PatternHelper.instance.pairSecondElement[k].layerNum == selectedLayer &&
                 PatternHelper.instance.pairSecondElement[k].i == i &&
                 PatternHelper.instance.pairSecondElement[k].j == j)
             {
@@ -1513,7 +1511,7 @@ public class GameManeger : MonoBehaviour
             }
         }
 
-        if (firstBool)
+        if (selectedIsFirst)
         {
             prevGo = LevelManager.instance.tileInfo[PatternHelper.instance.pairSecondElement[pairMatchIndex].layerNum].
                 tiles[PatternHelper.instance.pairSecondElement[pairMatchIndex].i, PatternHelper.instance.pairSecondElement[pairMatchIndex].j];
@@ -1550,7 +1548,7 @@ public class GameManeger : MonoBehaviour
         PlayAnimation();
         explodeToggle.isOn = true;
         selected = false;
-        firstBool = false;
+        selectedIsFirst = false;
         hintButton.interactable = false;
         info.GetComponent<Animator>().runtimeAnimatorController = infoTextAnim;
         powerUp.interactable = true;
@@ -1610,7 +1608,7 @@ public class GameManeger : MonoBehaviour
         nextValue = UnityEngine.Random.Range(4, LevelConstructor.instance.tileImg.Length);
         timerBool = false;
         currentScore -= 500;
-        int ActiveTileCount = 0;
+        int topActiveLayer = 0;
         int targetLayer = 0;
 
         // Finds the highest layer with an active tile, so the grid covers layers 0..that layer.
@@ -1622,18 +1620,18 @@ public class GameManeger : MonoBehaviour
                 {
                     if (LevelManager.instance.tileInfo[i].tiles[j, k].activeSelf)
                     {
-                        ActiveTileCount = i;
+                        topActiveLayer = i;
                         break;
                     }
                 }
             }
         }
 
-        print(ActiveTileCount);
+        print(topActiveLayer);
 
 
         //creating pairInfo;
-        int[][,] pairInfo = new int[ActiveTileCount + 1][,];
+        int[][,] pairInfo = new int[topActiveLayer + 1][,];
         for (int i = 0; i < pairInfo.Length; i++)
         {
             print(LevelConstructor.instance.currentArraySizeJ);
@@ -1759,7 +1757,7 @@ public class GameManeger : MonoBehaviour
     /// </summary>
     bool CheckSwapPossible()
     {
-        int activeLayerCount = 0;
+        int topActiveLayer = 0;
 
         for (int i = 0; i < LevelManager.instance.tileInfo.Count; i++)
         {
@@ -1769,19 +1767,19 @@ public class GameManeger : MonoBehaviour
                 {
                     if (LevelManager.instance.tileInfo[i].tiles[j, k].activeSelf)
                     {
-                        activeLayerCount = i;
+                        topActiveLayer = i;
                         break;
                     }
                 }
             }
         }
         int count = 0;
-        for (int j = 0; j < LevelManager.instance.tileInfo[activeLayerCount].tiles.GetLength(0); j++)
+        for (int j = 0; j < LevelManager.instance.tileInfo[topActiveLayer].tiles.GetLength(0); j++)
         {
-            for (int k = 0; k < LevelManager.instance.tileInfo[activeLayerCount].tiles.GetLength(1); k++)
+            for (int k = 0; k < LevelManager.instance.tileInfo[topActiveLayer].tiles.GetLength(1); k++)
             {
 
-                if (LevelManager.instance.tileInfo[activeLayerCount].tiles[j, k].activeSelf)
+                if (LevelManager.instance.tileInfo[topActiveLayer].tiles[j, k].activeSelf)
                 {
                     count++;
                 }
@@ -1813,7 +1811,7 @@ public class GameManeger : MonoBehaviour
         shuffleButton.interactable = false;
         swapToggle.interactable = false;
         explodeToggle.interactable = false;
-        int activeLayerCount = 0;
+        int topActiveLayer = 0;
         int activeTileCount = 0;
         for (int i = 0; i < LevelManager.instance.tileInfo.Count; i++)
         {
@@ -1823,18 +1821,18 @@ public class GameManeger : MonoBehaviour
                 {
                     if (LevelManager.instance.tileInfo[i].tiles[j, k].activeSelf)
                     {
-                        activeLayerCount = i;
+                        topActiveLayer = i;
                         break;
                     }
                 }
             }
         }
-        for (int j = 0; j < LevelManager.instance.tileInfo[activeLayerCount].tiles.GetLength(0); j++)
+        for (int j = 0; j < LevelManager.instance.tileInfo[topActiveLayer].tiles.GetLength(0); j++)
         {
-            for (int k = 0; k < LevelManager.instance.tileInfo[activeLayerCount].tiles.GetLength(1); k++)
+            for (int k = 0; k < LevelManager.instance.tileInfo[topActiveLayer].tiles.GetLength(1); k++)
             {
 
-                if (LevelManager.instance.tileInfo[activeLayerCount].tiles[j, k].activeSelf)
+                if (LevelManager.instance.tileInfo[topActiveLayer].tiles[j, k].activeSelf)
                 {
                     activeTileCount++;
                 }
@@ -1847,7 +1845,7 @@ public class GameManeger : MonoBehaviour
             {
                 for (int k = 0; k < LevelManager.instance.tileInfo[i].tiles.GetLength(1); k++)
                 {
-                    if ((i == activeLayerCount) && LevelManager.instance.tileInfo[activeLayerCount].tiles[j, k].activeSelf)
+                    if ((i == topActiveLayer) && LevelManager.instance.tileInfo[topActiveLayer].tiles[j, k].activeSelf)
                     {
                         LevelManager.instance.tileInfo[i].tiles[j, k].GetComponent<BoxCollider2D>().enabled = true;
                     }
@@ -2137,8 +2135,8 @@ public class GameManeger : MonoBehaviour
                 // here.
                 if (currentGo.transform.GetChild(0).name.Contains("Gold"))
                 {
-                    gameWinCount++;
-                    SetWinPopUp(gameWinCount);
+                    goldenPairsRemoved++;
+                    SetWinPopUp(goldenPairsRemoved);
                 }
             }
             else
@@ -2193,28 +2191,28 @@ public class GameManeger : MonoBehaviour
     /// Power-up ids: 1 Random Remove, 2 Explode, 3 Shuffle, 4 Swap. Other values leave the name
     /// blank in the prompt.
     /// </summary>
-    public void ConfirmPowerup(int count)
+    public void ConfirmPowerup(int powerUpId)
     {
-        string powerUp = string.Empty;
-        powerUpCount = count;
-        switch (count)
+        string powerUpName = string.Empty;
+        powerUpCount = powerUpId;
+        switch (powerUpId)
         {
             case 1:
-                powerUp = "Random Remove Pair";
+                powerUpName = "Random Remove Pair";
                 break;
             case 2:
-                powerUp = "Explode";
+                powerUpName = "Explode";
                 break;
             case 3:
-                powerUp = "Shuffle";
+                powerUpName = "Shuffle";
                 break;
             case 4:
-                powerUp = "Swap";
+                powerUpName = "Swap";
                 break;
             default:
                 break;
         }
-        powerUpConfirmationtext.text = "Do you want to use " + powerUp + " Powerup for 500 Coins?";
+        powerUpConfirmationtext.text = "Do you want to use " + powerUpName + " Powerup for 500 Coins?";
     }
 
     /// <summary>
@@ -2519,7 +2517,6 @@ public class GameManeger : MonoBehaviour
     /// </summary>
     public void NextLevel()
     {
-        string toGoLevel = string.Empty;
         print("i am in" + levelNo);
         if (lastPack && lastLevel)
         {
@@ -2562,13 +2559,11 @@ public class GameManeger : MonoBehaviour
             {
                 if (!targetComplete)
                 {
-                    toGoLevel = Application.loadedLevelName;
-                    StartCoroutine(Wait(toGoLevel));
+                    StartCoroutine(Wait(Application.loadedLevelName));
                 }
                 else
                 {
-                    toGoLevel = "StageScene";
-                    StartCoroutine(Wait(toGoLevel));
+                    StartCoroutine(Wait("StageScene"));
                 }
             }
         }
@@ -2576,13 +2571,11 @@ public class GameManeger : MonoBehaviour
         {
             if (!targetComplete)
             {
-                toGoLevel = Application.loadedLevelName;
-                StartCoroutine(Wait(toGoLevel));
+                StartCoroutine(Wait(Application.loadedLevelName));
             }
             else
             {
-                toGoLevel = "StageScene";
-                StartCoroutine(Wait(toGoLevel));
+                StartCoroutine(Wait("StageScene"));
             }
         }
 
@@ -2937,15 +2930,15 @@ public class GameManeger : MonoBehaviour
                 tutotialTextInfoTxt.text = "Clear All Tiles To Reveal And Collect Golden Tiles To Earn 50 Coins.";
                 break;
             case -2:
-                GameObject hint = Instantiate(Resources.Load("AnimObject/ArrowHintTutorial") as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
-                hint.transform.SetParent(hintButton.gameObject.transform.transform);
-                hint.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+                GameObject hintArrow = Instantiate(Resources.Load("AnimObject/ArrowHintTutorial") as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                hintArrow.transform.SetParent(hintButton.transform);
+                hintArrow.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                 tutotialTextInfoTxt.text = "Hint helps you by pointing out a matching pair.";
                 break;
             case -1:
-                GameObject powerUp = Instantiate(Resources.Load("AnimObject/ArrowPowerUpTutorial") as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
-                powerUp.transform.SetParent(this.powerUp.gameObject.transform.transform);
-                powerUp.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+                GameObject powerUpArrow = Instantiate(Resources.Load("AnimObject/ArrowPowerUpTutorial") as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                powerUpArrow.transform.SetParent(powerUp.transform);
+                powerUpArrow.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                 tutotialTextInfoTxt.text = "Each Power Up Usage Costs 500 Coins.";
                 break;
 
@@ -2986,49 +2979,49 @@ public class GameManeger : MonoBehaviour
     /// </summary>
     private string packName(int packNo)
     {
-        string x = string.Empty;
+        string packNameValue = string.Empty;
         switch (packNo)
         {
             case 0:
-                x = "Egypt 1";
+                packNameValue = "Egypt 1";
                 break;
             case 1:
-                x = "Egypt 2";
+                packNameValue = "Egypt 2";
                 break;
             case 2:
-                x = "India 1";
+                packNameValue = "India 1";
                 break;
             case 3:
-                x = "India 2";
+                packNameValue = "India 2";
                 break;
             case 4:
-                x = "China 1";
+                packNameValue = "China 1";
                 break;
             case 5:
-                x = "China 2";
+                packNameValue = "China 2";
                 break;
             case 6:
-                x = "Mayan 1";
+                packNameValue = "Mayan 1";
                 break;
             case 7:
-                x = "Mayan 2";
+                packNameValue = "Mayan 2";
                 break;
             case 8:
-                x = "Roman 1";
+                packNameValue = "Roman 1";
                 break;
             case 9:
-                x = "Roman 2";
+                packNameValue = "Roman 2";
                 break;
             case 10:
-                x = "Royal 1";
+                packNameValue = "Royal 1";
                 break;
             case 11:
-                x = "Royal 2";
+                packNameValue = "Royal 2";
                 break;
             default:
                 break;
         }
-        return x;
+        return packNameValue;
     }
 
     /// <summary>

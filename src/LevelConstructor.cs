@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class LevelConstructor : MonoBehaviour
+public class LevelConstructor : MonoBehaviour
 {
 	/// <summary>
 	/// Assigned in Awake, so reading it from another object's Awake may still find null.
